@@ -1,0 +1,199 @@
+#region
+
+using UnityEngine;
+
+#endregion
+
+/// <summary>
+/// In-app purchase adapter. Game-side keys map to store product ids through local parameters, and
+/// ownership is read from PlayerPrefs.
+/// </summary>
+public class StoreKitProvider : MonoBehaviour
+{
+    public event AdActionString PurchaseSucesfullEvent;
+    public event AdActionString PurchaseFailEvent;
+    public event AdAction RestoreInappsSuccessfullEvent;
+    public event AdAction RestoreInappsFailEvent;
+    public event AdAction FalseBackFromBackgroundEvent;
+    public event AdAction InitInappsSuccessfullEvent;
+
+    void OnInitInappsSuccessfull()
+    {
+        if (InitInappsSuccessfullEvent != null)
+            InitInappsSuccessfullEvent();
+    }
+
+    void OnFalseBackFromBackground()
+    {
+        if (FalseBackFromBackgroundEvent != null)
+            FalseBackFromBackgroundEvent();
+    }
+
+    protected void OnPurchaseSucesfull(string key)
+    {
+        if (PurchaseSucesfullEvent != null)
+            PurchaseSucesfullEvent(key);
+    }
+
+    protected void OnPurchaseFail(string key)
+    {
+        if (PurchaseFailEvent != null)
+            PurchaseFailEvent(key);
+    }
+
+    protected void OnRestoreInappsSuccesssfull()
+    {
+        if (RestoreInappsSuccessfullEvent != null)
+            RestoreInappsSuccessfullEvent();
+    }
+
+    protected void OnRestoreInappsFail()
+    {
+        if (RestoreInappsFailEvent != null)
+            RestoreInappsFailEvent();
+    }
+
+   
+
+    private bool purchaseInProgress = false;
+    private bool restoreInProgress = false;
+   
+    /// <summary>
+    /// The in-progress flag is cleared before notifying. A product id with no mapped key is still
+    /// reported, with an empty key.
+    /// </summary>
+    void PurchaseFail(string inapp)
+    {
+        purchaseInProgress = false;
+        string key;
+        if (TryGetInappKey(inapp, out key))
+        {
+            OnPurchaseFail(key);
+        }
+        else
+        {
+            OnPurchaseFail(string.Empty);
+        }
+    }
+
+    void RestoreFail(string info)
+    {
+        restoreInProgress = false;
+        OnRestoreInappsFail();
+    }
+
+    void RestoreSuccessfull()
+    {
+        restoreInProgress = false;
+        OnRestoreInappsSuccesssfull();
+    }
+
+    public void Initialize(Transform parent)
+    {
+        if (parent != null)
+        {
+            transform.parent = parent;
+        }
+        this.purchaseInProgress = false;
+    }
+
+    public void Initialize()
+    {
+        Initialize(null);
+    }
+
+    /// <summary>
+    /// Resolves every key to a product id and stops at the first key that has no local parameter.
+    /// An empty array resolves nothing.
+    /// </summary>
+    public void InitInapps(string[] keys)
+    {
+        string[] inapps = new string[keys.Length];
+        for (int i = 0; i != keys.Length; ++i)
+        {
+            string inapp;
+            if (!TryGetInapp(keys[i], out inapp))
+            {
+                return;
+            }
+            inapps[i] = inapp;
+        }
+    }
+
+    public void BuyInapp(string key)
+    {
+        string inapp;
+        if (TryGetInapp(key, out inapp))
+        {
+        }        
+    }
+
+    /// <summary>
+    /// Bought means PlayerPrefs holds a positive int under the hashed key. A missing entry reads as
+    /// 0, so it counts as not bought.
+    /// </summary>
+    public bool IsInappBought(string key)
+    {
+        if (PlayerPrefs.GetInt(FastHash.GenerateFastUniqueHash(key), 0) > 0 )
+        {
+            return true;
+        }
+        return false;
+    }
+
+    
+
+    public void RestoreInapps()
+    {
+    }
+
+    /// <summary>
+    /// A null lookup means the key has no product id in the local parameters file.
+    /// </summary>
+    bool TryGetInapp(string key, out string inapp)
+    {
+        inapp = PluginManager.GetLocalParameter(key);
+        if (inapp == null)
+        {
+            Logger.Log("Plugin Manager dont have inapp with key=" + key + " in file with local parameters, please add this tag to local parameters file");
+            return false;
+        }
+        return true;
+    }
+
+    bool TryGetInappKey(string inapp, out string key)
+    {
+        key = PluginManager.GetLocalParameterKey(inapp);
+         if (key == null)
+        {
+            Logger.Log("Plugin Manager dont have inapp =" + inapp + " in file with local parameters, please add this tag to local parameters file");
+            return false;
+        }
+        return true;
+    }
+
+    public string GetInappPrice(string key, bool getFormattedPrice, out string priceSymbol)
+    {
+        priceSymbol = string.Empty;
+        return string.Empty;
+    }
+   
+    public void DisplayAppInStore(string appId)
+    {
+    }
+
+    /// <summary>
+    /// Fires only on going to background while a purchase or restore is pending. Resuming (pause
+    /// false) does nothing.
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            if (purchaseInProgress || restoreInProgress)
+            {
+                OnFalseBackFromBackground();
+            }
+        }
+    }
+}
