@@ -15,6 +15,17 @@ static class Program
 		var product = new InappProduct { productIdentifier = "unlock_all", title = "Unlock all", price = "0.99", formattedPrice = "$0.99", currencyCode = "USD" };
 		Debug.Log(product);
 
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		var scores = LevelScoreManager.Instance;
+		if (scores.LoadModeScores(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank) == null)
+			scores.InitModeScoreData(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank);
+		scores.UnlockLevel(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank, "Docks");
+		foreach (var level in scores.LoadModeScores(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank))
+			Debug.Log(level.levelName + " " + level.levelState);
+		scores.UnlockAllLevels();
+		Debug.Log("After UnlockAllLevels, locked: " + scores.LoadModeScores(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank).FindAll(l => l.levelState == LevelState.Locked).Count);
+		Directory.Delete(Application.persistentDataPath, true);
+
 		Host.Frame(10);
 		Debug.Log("Ran 10 frames, " + Time.time.ToString("F2") + " s");
 	}

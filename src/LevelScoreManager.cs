@@ -105,8 +105,8 @@ public class LevelScoreManager {
                                 level.levelState = LevelState.Unlocked;
                             }
                         }
+                        SaveModeScores(scores, (GameMode)mode, (GameDifficulty)difficulty, (VehicleType)car);
                     }
-                    SaveModeScores(scores, (GameMode)mode, (GameDifficulty)difficulty, (VehicleType)car);
                 }
             }
         }
