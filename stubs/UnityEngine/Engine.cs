@@ -1,7 +1,7 @@
 // Stands in for Unity (UnityEngine): the player's services (log, prefs, resources, application,
 // screen, device, input, time, layers, immediate GUI, the Java bridge). What a host decides
-// (platform, device, screen, tilt, frame time, data path, the GUI button pressed) is set by the
-// host's part: the example or a test.
+// (platform, device, screen, tilt, touches, frame time, data path, the GUI button pressed) is set
+// by the host's part: the example or a test.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,9 +91,17 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 	}
 
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+	}
+
 	public static class Input
 	{
 		public static Vector3 acceleration;
+		/// <summary>Set by the host: the fingers on the screen this frame, each with its screen position.</summary>
+		public static Touch[] touches = new Touch[0];
 	}
 
 	public static class Time

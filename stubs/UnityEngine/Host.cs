@@ -42,6 +42,7 @@ namespace UnityEngine
 			GUI.drawn.Clear();
 			GUI.typedText.Clear();
 			GUI.pressedButton = null;
+			Input.touches = new Touch[0];
 		}
 	}
 }

@@ -144,6 +144,12 @@ namespace UnityEngine
 		}
 
 		public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
+
+		public bool Contains(Vector3 point)
+		{
+			for (int i = 0; i < 3; i++) if (point[i] < min[i] || point[i] > max[i]) return false;
+			return true;
+		}
 	}
 
 	public static class Mathf
@@ -156,6 +162,7 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }

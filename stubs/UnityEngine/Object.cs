@@ -17,7 +17,13 @@ namespace UnityEngine
 
 		protected Object() { live.Add(this); }
 
-		public static implicit operator bool(Object o) { return o != null && live.Contains(o); }
+		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && live.Contains(o); }
+
+		/// <summary>As Unity: an object no longer in the scene equals null.</summary>
+		public static bool operator ==(Object a, Object b) { return (bool)a || (bool)b ? ReferenceEquals(a, b) : true; }
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public override bool Equals(object o) { return base.Equals(o); }
+		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public static Object FindObjectOfType(Type type) { return live.FirstOrDefault(o => type.IsInstanceOfType(o) && Alive(o)); }
 

@@ -39,7 +39,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
-		Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 
 		public Vector3 position
 		{
@@ -61,8 +61,32 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public Bounds bounds;
+		Bounds local;
 		public bool enabled = true;
+
+		/// <summary>The mesh's own bounds (its MeshFilter's, else those last set), placed by the transform.</summary>
+		Bounds localBounds
+		{
+			get { var filter = GetComponent<MeshFilter>(); return filter != null ? filter.sharedMesh.bounds : local; }
+			set { var filter = GetComponent<MeshFilter>(); if (filter != null) filter.sharedMesh.bounds = value; else local = value; }
+		}
+
+		/// <summary>World bounds: they follow the mesh and the transform (its corners placed, then enclosed).</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds b = localBounds, world = new Bounds(transform.TransformPoint(b.min), Vector3.zero);
+				for (int i = 1; i < 8; i++)
+					world.Encapsulate(transform.TransformPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z)));
+				return world;
+			}
+			set
+			{
+				var s = transform.lossyScale;
+				localBounds = new Bounds(transform.InverseTransformPoint(value.center), new Vector3(value.size.x / s.x, value.size.y / s.y, value.size.z / s.z));
+			}
+		}
 	}
 
 	public class Camera : Behaviour
@@ -77,11 +101,15 @@ namespace UnityEngine
 		}
 	}
 
-	public class Mesh : Object { }
+	public class Mesh : Object
+	{
+		public Bounds bounds;
+	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh mesh = new Mesh();
+		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class ParticleSystem : Component
