@@ -104,6 +104,7 @@ public class AmazonAdsProvider : MonoBehaviour, IAdsProvider
             manager.transform.parent = parent;
         }
 
+        AmazonAdsManager.onAdFailedEvent += delegate { ShowBannerFail(string.Empty); };
         AmazonAds.init(ids[0], true, true);
 
         if (Logger.DEBUG)

@@ -150,6 +150,8 @@ public class AmazonGameCircleProvider : MonoBehaviour
 
         AGSLeaderboardsClient.RequestLocalPlayerScoreFailedEvent += FailToReciveWorldRank;
         AGSLeaderboardsClient.RequestLocalPlayerScoreSucceededEvent += RecivedWorldRank;
+        AGSAchievementsClient.RequestAchievementsCompletedEvent += GetAchievementList;
+        AGSAchievementsClient.RequestAchievements();
 
         
     }

@@ -146,6 +146,13 @@ public class AmazonIAPProvider : MonoBehaviour
     {
         Logger.Log("AMAZON Init inapps successfull");
         initializedSuccesfull = true;
+        products = new Dictionary<string, AmazonItem>();
+        foreach (AmazonItem item in receiptList)
+        {
+            string key;
+            if (TryGetInappKey(item.sku, out key))
+                products[key] = item;
+        }
     }
 
     public void PurchaseUpdateRequestSuccessfull(List<string> stringList, List<AmazonReceipt> receiptList)
@@ -187,6 +194,7 @@ public class AmazonIAPProvider : MonoBehaviour
         string inapp;
         if (TryGetInapp(key, out inapp) && initializedSuccesfull)
         {
+            purchaseInProgress = true;
             AmazonIAP.initiatePurchaseRequest(inapp);
         }
     }

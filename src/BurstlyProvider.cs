@@ -375,6 +375,7 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 		}
 		BurstlyAds.showAd("Banner");
 		BurstlyAds.addBannerToView("Banner");
+		isBannerShow = true;
 
 		return true;
 	}
@@ -385,6 +386,7 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 		
 		BurstlyAds.showAd("Banner");
 		BurstlyAds.addBannerToView("Banner");
+		isBannerShow = true;
 
 		return true;
 	}
@@ -394,6 +396,7 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 		BurstlyAds.removeBannerFromView("Banner");
 
 		BurstlyAds.destroyAdPlacement("Banner");
+		isBannerShow = false;
 
 		// BannerHideEvent is always raised, even if no banner was shown.
 		OnBannerHide();

@@ -5,6 +5,7 @@ using System;
 public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 {
 	private bool isBannerShowed = false;
+	private bool isAdShowed = false;
 	private bool isProviderEnable = true;
 	private bool isCached = true;
 
@@ -99,6 +100,7 @@ public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 		{
 		case AdType.fullscreen:
 			// Started by method name, so the coroutine name must match WaitBeforeEndOfAd.
+			isAdShowed = true;
 			StartCoroutine("WaitBeforeEndOfAd");
 			Logger.Log("SHOW EMPTY AD HELL YEAH");
 			return true;
@@ -109,7 +111,7 @@ public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 	
 	public bool ShowMoreGames()
 	{
-		throw new NotImplementedException();
+		return false;
 	}
 	#endregion
 	
@@ -141,7 +143,7 @@ public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 	{
 		get
 		{
-			throw new NotImplementedException();
+			return isAdShowed;
 		}
 	}
 	
@@ -181,6 +183,7 @@ public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 	{
 		// A short delay keeps EndOfAdEvent from firing within the ShowAd call itself.
 		yield return new WaitForSeconds(0.3f);
+		isAdShowed = false;
 		OnEndOfAd();
 	}
 	#endregion

@@ -217,6 +217,7 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
             }
         }
         Logger.Log("CREATE BANNER IN bannerX=" + bannerX + " bannerY=" + bannerY + " size=" + size);
+        result = revmob.CreateBanner(orientations, bannerX, bannerY, size.x, size.y);
         return result;
     }
 

@@ -76,6 +76,20 @@ public class StoreKitProvider : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A paid purchase is kept in PlayerPrefs under the hashed key, where IsInappBought reads it.
+    /// </summary>
+    void PurchaseSuccessfull(string inapp)
+    {
+        purchaseInProgress = false;
+        string key;
+        if (!TryGetInappKey(inapp, out key))
+            key = string.Empty;
+        else
+            PlayerPrefs.SetInt(FastHash.GenerateFastUniqueHash(key), 1);
+        OnPurchaseSucesfull(key);
+    }
+
     void RestoreFail(string info)
     {
         restoreInProgress = false;
@@ -95,6 +109,11 @@ public class StoreKitProvider : MonoBehaviour
             transform.parent = parent;
         }
         this.purchaseInProgress = false;
+        StoreKitManager.productListReceivedEvent += OnInitInappsSuccessfull;
+        StoreKitManager.purchaseSuccessfulEvent += PurchaseSuccessfull;
+        StoreKitManager.purchaseFailedEvent += PurchaseFail;
+        StoreKitManager.restoreTransactionsFinishedEvent += RestoreSuccessfull;
+        StoreKitManager.restoreTransactionsFailedEvent += RestoreFail;
     }
 
     public void Initialize()
@@ -118,6 +137,7 @@ public class StoreKitProvider : MonoBehaviour
             }
             inapps[i] = inapp;
         }
+        StoreKitBinding.requestProductData(inapps);
     }
 
     public void BuyInapp(string key)
@@ -125,6 +145,8 @@ public class StoreKitProvider : MonoBehaviour
         string inapp;
         if (TryGetInapp(key, out inapp))
         {
+            purchaseInProgress = true;
+            StoreKitBinding.purchaseProduct(inapp, 1);
         }        
     }
 
@@ -145,6 +167,8 @@ public class StoreKitProvider : MonoBehaviour
 
     public void RestoreInapps()
     {
+        restoreInProgress = true;
+        StoreKitBinding.restoreCompletedTransactions();
     }
 
     /// <summary>

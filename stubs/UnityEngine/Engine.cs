@@ -151,7 +151,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The bridge to Java classes on Android: each call is logged and answers the type's default.</summary>
+	/// <summary>The bridge to Java classes on Android: each call is logged and answers the type's default, or, for a static
+	/// call that returns a Java object, an object of the class.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string className;
@@ -160,8 +161,10 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { Log(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
 		public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
+		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Answer<T>(); }
 		public T GetStatic<T>(string fieldName) { Log(fieldName, new object[0]); return default(T); }
+
+		T Answer<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T); }
 
 		void Log(string methodName, object[] args)
 		{
