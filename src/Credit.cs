@@ -24,8 +24,8 @@ public class Credit : MonoBehaviour {
 			for (int i = 0; i < data.people.Length; i++) {
 				people[i] = Instantiate(person) as exSpriteFont;
 				people[i].text = data.people[i];
-				title.ForceUpdateMesh(people[i].meshFilter.sharedMesh);
-				people[i].transform.position = title.transform.position + (title.renderer.bounds.extents.y + people[i].renderer.bounds.extents.y + lineSpacing) * -Vector3.up;
+				people[i].ForceUpdateMesh(people[i].meshFilter.sharedMesh);
+				people[i].transform.position = Lines[i].transform.position + (Lines[i].renderer.bounds.extents.y + people[i].renderer.bounds.extents.y + lineSpacing) * -Vector3.up;
 				Lines.Add(people[i]);
 			}
 		}

@@ -18,6 +18,7 @@ public class ParticleSystemWrapper : MonoBehaviour, IAnimation
     {
         Debug.Log("PLAY");
         particleSystem.Play();
+        StartCoroutine(ProgressAnimation());
     }
 
     /// <summary>

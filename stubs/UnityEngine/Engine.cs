@@ -123,6 +123,13 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Scene-view drawing in the editor: nothing is drawn here.</summary>
+	public static class Gizmos
+	{
+		public static Color color;
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+	}
+
 	/// <summary>Immediate-mode GUI: what is drawn is kept for the frame, and the host says which button is pressed.</summary>
 	public static class GUI
 	{

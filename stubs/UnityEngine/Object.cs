@@ -58,6 +58,7 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(go.name + (parent == null ? "(Clone)" : ""));
 			copy.layer = go.layer;
+			copy.tag = go.tag;
 			copy.transform.localPosition = go.transform.localPosition;
 			copy.transform.localRotation = go.transform.localRotation;
 			copy.transform.localScale = go.transform.localScale;
@@ -82,6 +83,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		bool isActive = true;
 		public int layer;
+		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 

@@ -25,6 +25,7 @@ namespace UnityEngine
 		}
 
 		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 localEulerAngles
 		{
@@ -88,6 +89,9 @@ namespace UnityEngine
 			}
 		}
 	}
+
+	/// <summary>A collider; the host's part calls OnTriggerEnter(collider) on what enters a trigger.</summary>
+	public class Collider : Component { }
 
 	public class Camera : Behaviour
 	{

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which parts of the pose a looping animation moves.
+/// </summary>
+[System.Serializable]
+public struct AnimationAspects
+{
+	public bool animateRotation;
+	public bool animateScale;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// An animation that can be started.
+/// </summary>
+public interface IAnimation
+{
+	void Play();
+}
