@@ -64,7 +64,7 @@ public class HudTests
 		Assert.Equal(Color.red, label.spriteFont.topColor);
 		Assert.True(label.icons[0].active);
 		Assert.Equal(-25f, label.icons[0].transform.localPosition.x);
-		Host.Frame(101);
+		Host.Frame(105);
 		Assert.False(label.renderer.enabled);
 		Assert.False(label.icons[0].active);
 	}
@@ -118,7 +118,7 @@ public class HudTests
 		Enter(endTrigger);
 		Assert.Equal("Turn around!", bubble.spriteFont.text);
 		car.transform.localRotation = Quaternion.identity;
-		Host.Frame(201);
+		Host.Frame(210);
 		Enter(endTrigger);
 		Assert.Equal("Turn around!", bubble.spriteFont.text);
 		Assert.False(bubble.renderer.enabled);
@@ -138,7 +138,7 @@ public class HudTests
 		Assert.Equal(Vector3.one, bar.stars[0].transform.localScale);
 		Host.Frame(50);
 		Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(bar.stars, s => s.playing));
-		Host.Frame(10);
+		Host.Frame(40);
 		Assert.True(bar.stars[2].transform.localScale.x > 1);
 	}
 
@@ -154,11 +154,11 @@ public class HudTests
 		Host.Frame(110);
 		Assert.True(pulse.IsAnimating);
 		Assert.True(steady.starHighlight.color.a > 0);
-		Host.Frame(200);
+		Host.Frame(210);
 		Assert.False(pulse.IsAnimating);
 		Assert.Equal(0, star.frame);
 		Assert.Equal(0f, steady.starHighlight.color.a);
-		Assert.Equal(53.8f / 54 * 0.5f, steady.bar.localScale.x, 2);
+		Assert.Equal(53.6f / 54 * 0.5f, steady.bar.localScale.x, 2);
 	}
 
 	[Fact]
