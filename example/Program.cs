@@ -59,7 +59,81 @@ static class Program
 		Host.Frame(400);
 		Debug.Log("Time bar " + timeBar.bar.localScale.x.ToString("F2") + ", bubble: " + messages.bubble.spriteFont.text);
 
+		Drive(clock);
+
 		Host.Frame(10);
 		Debug.Log("Ran 10 frames, " + Time.time.ToString("F2") + " s");
+	}
+
+	/// <summary>The next level, with the driving controls on a GUI camera of one unit per pixel (screen centre at the origin).</summary>
+	static void Drive(LevelManager level)
+	{
+		var gui = new GameObject("GUI Camera", typeof(Camera)).GetComponent<Camera>();
+		gui.orthographicSize = Screen.height / 2f;
+		level.gameObject.AddComponent<PlayerInput>();
+		var wheel = Control<SteeringWheelGUI>("Wheel", -350, -200, 200, 200, gui);
+		wheel.cam = gui;
+		var pedal = Control<Pedal>("Pedal", 400, -250, 80, 120, gui);
+		var gear = Control<GearStick>("GearStick", 250, -200, 40, 100, gui);
+		gear.guiCamera = gui;
+		gear.backgroundModel = gear.GetComponent<exSprite>();
+		gear.stickModel = new GameObject("Stick", typeof(exSprite)).GetComponent<exSprite>();
+		gear.stickModel.width = gear.stickModel.height = 20;
+		gear.stickModel.transform.parent = gear.transform;
+		var indicator = new GameObject("GearIndicator", typeof(exSpriteAnimation), typeof(GearIndicator));
+		indicator.GetComponent<GearIndicator>().gearStick = gear;
+		var tilt = new GameObject("Tilt", typeof(SteeringAccelerometer)).GetComponent<SteeringAccelerometer>();
+		Host.Frame();
+		level.LoadLevel(new LevelSettings { timeLimit = 60, timeThresholds = new float[] { 20, 40, 50 } });
+
+		// Finger 1 presses the pedal; finger 2 grabs the wheel's right side and drags up 10 px a frame.
+		Input.acceleration = new Vector3(0, -0.3f, 0);
+		for (int i = 0; i < 20; i++)
+		{
+			Touch(new Vector2(912, 134), new Vector2(242, 184 + 10 * Mathf.Min(i, 8)));
+			Host.Frame();
+			if (i % 5 == 4)
+				Debug.Log(string.Format("Frame {0}: pedal {1:F2} (height {2:F0}), wheel {3:F2}, tilt {4:F2}, clock {5:F1} s", i + 1, pedal.Value, pedal.renderer.bounds.size.y, wheel.Value, tilt.Value, level.ElapsedTime));
+		}
+		Touch();
+		Input.acceleration = Vector3.zero;
+		Host.Frame(10);
+		Debug.Log(string.Format("Released: pedal {0:F2}, wheel {1:F2}, tilt {2:F2}", pedal.Value, wheel.Value, tilt.Value));
+		wheel.gameObject.active = tilt.gameObject.active = false;
+
+		// A tap on the gear stick flips it to the other end; a drag from top to bottom brings it back.
+		var anim = indicator.GetComponent<exSpriteAnimation>();
+		Debug.Log("Gear state " + gear.State + ", indicator frame " + anim.frame + ", stick at y " + gear.stickModel.transform.position.y);
+		Touch(new Vector2(762, 184));
+		Host.Frame();
+		Touch();
+		Host.Frame();
+		Debug.Log("Tapped: gear state " + gear.State + ", indicator frame " + anim.frame + ", stick at y " + gear.stickModel.transform.position.y);
+		for (int y = 224; y >= 144; y -= 20)
+		{
+			Touch(new Vector2(762, y));
+			Host.Frame();
+		}
+		Debug.Log("Dragging: stick at y " + gear.stickModel.transform.position.y);
+		Touch();
+		Host.Frame();
+		Debug.Log("Dragged down: gear state " + gear.State + ", indicator frame " + anim.frame + ", stick at y " + gear.stickModel.transform.position.y + ", player gear " + PlayerInput.Instance.gear);
+	}
+
+	static T Control<T>(string name, float x, float y, float width, float height, Camera cam) where T : Component
+	{
+		var go = new GameObject(name, typeof(exSprite), typeof(ObserverCollider), typeof(T));
+		go.transform.position = new Vector3(x, y, 0);
+		go.GetComponent<exSprite>().width = width;
+		go.GetComponent<exSprite>().height = height;
+		go.GetComponent<ObserverCollider>().cam = cam;
+		return go.GetComponent<T>();
+	}
+
+	/// <summary>Puts fingers 1, 2, ... on the screen at these points, or none.</summary>
+	static void Touch(params Vector2[] points)
+	{
+		Input.touches = new Touch[points.Length];
+		for (int i = 0; i < points.Length; i++) Input.touches[i] = new Touch { fingerId = i + 1, position = points[i] };
 	}
 }
