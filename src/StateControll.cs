@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A control with discrete states from minState to maxState along one axis of its collider: a
-/// drag ends in the state nearest to where it is let go, and each change raises StateChange
-/// (state, lastState).
+/// drag ends in the state nearest to where it is let go. Each time the state is set, changed or
+/// not, OnStateChange raises StateChange (state, lastState).
 /// </summary>
 public class StateControll : InputControll
 {
@@ -62,7 +62,8 @@ public class StateControll : InputControll
 	
 	public virtual void HandleColliderTouchUp(ObserverTouch touch)
 	{
-		// The collider's extent along the axis is split evenly between the states.
+		// The state nearest to where the touch was let go, with minState and maxState at the ends
+		// of the collider's extent along the axis.
 		Bounds area = collider.renderer.bounds;
 		float fraction = (lastPosition[(int)axis] - area.min[(int)axis]) / area.size[(int)axis];
 		SetState(minState + Mathf.RoundToInt(fraction * (maxState - minState)));
