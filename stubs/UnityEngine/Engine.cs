@@ -69,6 +69,9 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
 		public static string dataPath = Directory.GetCurrentDirectory();
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent");
+		/// <summary>The app's version and bundle identifier, as the player reports them.</summary>
+		public static string version = "1.0";
+		public static string identifier = "com.example.game";
 
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 

@@ -1,0 +1,5 @@
+public enum AdType
+{
+	fullscreen,
+	small,
+}

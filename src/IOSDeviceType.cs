@@ -1,0 +1,8 @@
+public enum IOSDeviceType
+{
+	iphone5,
+	iphone4,
+	iphone3,
+	ipad,
+	ipad3,
+}

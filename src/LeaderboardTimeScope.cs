@@ -1,0 +1,6 @@
+public enum LeaderboardTimeScope
+{
+	Today,
+	Week,
+	AllTime,
+}
