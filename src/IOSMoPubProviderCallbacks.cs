@@ -3,7 +3,8 @@ using UnityEngine;
 #if UNITY_IPHONE
 /// <summary>
 /// The part of IOSMoPubProvider that hears its SDK's callbacks: a banner that fails to load, and an
-/// interstitial that has loaded (it is shown then), fails to load or is dismissed.
+/// interstitial that has loaded (it is shown then), fails to load or is dismissed. MoPub has no
+/// more-games page, so that call refuses.
 /// </summary>
 public partial class IOSMoPubProvider
 {
@@ -13,6 +14,11 @@ public partial class IOSMoPubProvider
 		MoPubManager.interstitialDidLoadAdEvent += InterstitialLoaded;
 		MoPubManager.interstitialDidFailToLoadAdEvent += InterstitialFailed;
 		MoPubManager.interstitialDidDismissEvent += InterstitialDismissed;
+	}
+
+	public bool ShowMoreGames()
+	{
+		return false;
 	}
 
 	void InterstitialLoaded(string adUnitId)

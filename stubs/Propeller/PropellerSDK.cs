@@ -1,9 +1,11 @@
-// Stands in for the Propeller tournaments SDK's Unity binding: launching its interface, with or
-// without a match result, and the listener it calls back. Each call logs itself and reports the
-// launch as made; the listener's callbacks are delivered by the host's part.
+// Stands in for the Propeller tournaments SDK's Unity binding (a component, reached through its
+// static calls): launching its interface, with or without a match result, and the listener it calls
+// back. Each call logs itself and reports the launch as made; the listener's callbacks are delivered
+// by the host's part.
 using System.Collections.Generic;
+using UnityEngine;
 
-public static class PropellerSDK
+public class PropellerSDK : MonoBehaviour
 {
 	public static bool Launch(IPropellerSDKListener listener) { SdkCall.Log("PropellerSDK.Launch", listener); return true; }
 	public static bool LaunchWithMatchResult(Dictionary<string, string> matchResult, IPropellerSDKListener listener) { SdkCall.Log("PropellerSDK.LaunchWithMatchResult", matchResult, listener); return true; }
