@@ -78,14 +78,6 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 				{
 					Logger.Log("BURSTLY SHOW INTERESTITIAL");
 				}
-				else
-				{
-					if(isAdShow)
-					{
-						isAdShow=false;
-						OnEndOfAd();
-					}
-				}
 				
 				
 				if(states[1]=="2" || states[1]=="64") // Failed

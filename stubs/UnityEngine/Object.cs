@@ -27,7 +27,14 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type) { return live.FirstOrDefault(o => type.IsInstanceOfType(o) && Alive(o)); }
 
-		public static Object[] FindObjectsOfType(Type type) { return live.Where(o => type.IsInstanceOfType(o) && Alive(o)).ToArray(); }
+		/// <summary>An array of the asked type, as Unity gives, so that callers may cast it.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			var found = live.Where(o => type.IsInstanceOfType(o) && Alive(o)).ToArray();
+			var typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 
 		static bool Alive(Object o) { var c = o as Component; return c == null || c.gameObject.active; }
 
