@@ -60,6 +60,7 @@ static class Program
 		Debug.Log("Time bar " + timeBar.bar.localScale.x.ToString("F2") + ", bubble: " + messages.bubble.spriteFont.text);
 
 		Drive(clock);
+		Ads();
 
 		Host.Frame(10);
 		Debug.Log("Ran 10 frames, " + Time.time.ToString("F2") + " s");
@@ -118,6 +119,30 @@ static class Program
 		Touch();
 		Host.Frame();
 		Debug.Log("Dragged down: gear state " + gear.State + ", indicator frame " + anim.frame + ", stick at y " + gear.stickModel.transform.position.y + ", player gear " + PlayerInput.Instance.gear);
+	}
+
+	/// <summary>The plugin manager in the editor: a banner, an ad closed after a few frames, a popup click.</summary>
+	static void Ads()
+	{
+		PluginManager.PluginManagerIsReadyEvent += () => Debug.Log("Plugin manager ready");
+		PluginManager.EndOfAdEvent += () => Debug.Log("Ad ended");
+		PluginManager.PopupButtonClickEvent += button => Debug.Log("Popup button clicked: " + button);
+		new GameObject("PluginManager", typeof(PluginManager));
+		Host.Frame();
+		var manager = (PlatformPluginManager)UnityEngine.Object.FindObjectOfType(typeof(PlatformPluginManager));
+		manager.ShowBanner(new BannerParameters { position = BannerPosition.bottom_center });
+		Host.Frame();
+		Debug.Log("On screen: " + string.Join(", ", GUI.drawn));
+		manager.ShowAd();
+		Host.Frame(3);
+		Debug.Log("On screen: " + string.Join(", ", GUI.drawn));
+		GUI.pressedButton = "Close";
+		Host.Frame(2);
+		Debug.Log("On screen: " + string.Join(", ", GUI.drawn));
+		manager.ShowPopup("Rate us", "Do you like the game?", new[] { "Later", "Rate" });
+		Host.Frame();
+		GUI.pressedButton = "Rate";
+		Host.Frame();
 	}
 
 	static T Control<T>(string name, float x, float y, float width, float height, Camera cam) where T : Component

@@ -414,6 +414,7 @@ public class EditorPluginManager : PlatformPluginManager
 		
 		adsProviders[tag].Initialize(transform, null);
 		adsProviders[tag].EndOfAdEvent += EndOfAd;
+		adsProviders[tag].EndOfMoreGamesEvent += EndOfMoreGames;
 		adsProviders[tag].BannerIsNotShownEvent += OnBannerIsNotShown;
 		adsProviders[tag].BannerHideEvent += OnBannerHide;	
 	}

@@ -30,7 +30,10 @@ public class PluginManager : MonoBehaviour
 	void Start()
 	{
 		platformPluginManager = null;
-		// In the editor: EditorPluginManager (joins with its provider, issue 6).
+		if(Application.isEditor)
+		{
+			platformPluginManager = gameObject.AddComponent<EditorPluginManager>();
+		}
 		// On Android: AmazonPluginManager when isKindleDevice(), else AndroidPluginManager (issue 8).
 		if(platformPluginManager == null)
 		{
