@@ -233,4 +233,26 @@ public class HudTests
 		credit.Data = new CreditData("Art", new[] { "Cy" });
 		Assert.Equal(2, credit.Lines.Count);
 	}
+
+	[Fact]
+	public void SteeringOptionsActivateOneModeAndShowTheGearSticksForManualDrive()
+	{
+		var options = Make<SteeringOptionsManager>("options");
+		var wheel = new GameObject("wheel");
+		var tilt = new GameObject("tilt");
+		tilt.transform.parent = options.transform;
+		var knob = new GameObject("knob");
+		knob.transform.parent = Make<GearStick>("stick", tilt.transform).transform;
+		options.steeringModes = new[] { wheel, tilt };
+		var car = Make<Car>("car");
+		options.DrivetrainManual = true;
+		Assert.True(car.ManualGearBox);
+		Assert.Equal(LayerMask.NameToLayer("GUI"), knob.layer);
+		options.SetSteeringMode(1);
+		Assert.False(wheel.active);
+		Assert.True(tilt.active);
+		options.DrivetrainManual = false;
+		Assert.False(car.ManualGearBox);
+		Assert.Equal(LayerMask.NameToLayer("GUIInvisible"), knob.layer);
+	}
 }
