@@ -60,15 +60,18 @@ public class PluginManagerTests
 	public void BannerShowsThroughTheFirstTagThatTakesItAndHides()
 	{
 		var manager = Start();
-		manager.adsProviders["AM"].IsProviderEnable = false;
 		manager.ShowBanner(Bottom);
 		Host.Frame();
-		Assert.Contains("RM banner", GUI.drawn);
+		Assert.Equal(new[] { "AM banner" }, GUI.drawn);
 
 		manager.HideBanner();
 		Host.Frame();
 		Assert.False(manager.bannerShowed);
-		Assert.DoesNotContain("RM banner", GUI.drawn);
+		Assert.Empty(GUI.drawn);
+		manager.adsProviders["AM"].IsProviderEnable = false;
+		manager.ShowBanner(Bottom);
+		Host.Frame();
+		Assert.Equal(new[] { "RM banner" }, GUI.drawn);
 	}
 
 	[Fact]
@@ -157,15 +160,19 @@ public class PluginManagerTests
 	{
 		AdActionString onBought = key => heard.Add("bought " + key);
 		AdActionString onRank = rank => heard.Add("rank " + rank);
+		AdAction onRestored = () => heard.Add("restored");
 		PluginManager.PurchaseSucesfullEvent += onBought;
 		PluginManager.GetWorldRankSucesfullEvent += onRank;
+		PluginManager.RestoreInappsSuccessfullEvent += onRestored;
 		var manager = Start();
 		manager.BuyInapp("unlock_all");
 		manager.GetWorldRank("best_times");
+		manager.RestoreInapps();
 		PluginManager.PurchaseSucesfullEvent -= onBought;
 		PluginManager.GetWorldRankSucesfullEvent -= onRank;
+		PluginManager.RestoreInappsSuccessfullEvent -= onRestored;
 
-		Assert.Equal(new[] { "bought unlock_all", "rank 100" }, heard);
+		Assert.Equal(new[] { "bought unlock_all", "rank 100", "restored" }, heard);
 		Assert.True(manager.IsInappBought("unlock_all"));
 		Assert.False(manager.IsInappBought("coins"));
 	}
@@ -204,6 +211,24 @@ public class PluginManagerTests
 		prompt.ShowValvitixPrompt(true);
 		Host.Frame();
 		Assert.Contains("Application.OpenURL https://example.com/new-game", Logged(() => Press("Get it now!")));
+	}
+
+	[Fact]
+	public void FastRevmobShowsTheScenesRevmobAdWithTouchesOffUntilItEnds()
+	{
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		var revmob = new GameObject("RevMob", typeof(IOSRevmobProvider)).GetComponent<IOSRevmobProvider>();
+		revmob.Initialize(new[] { "revmob-id" });
+		var fast = new GameObject("FastRevMob", typeof(PluginManagerSpace.IOSFastRevmobProvider)).GetComponent<PluginManagerSpace.IOSFastRevmobProvider>();
+		fast.DisableAllTouchesEvent += () => heard.Add("touches off");
+		fast.EnableAllTouchesEvent += () => heard.Add("touches on");
+		fast.EndOfAdEvent += () => heard.Add("end");
+		fast.Initialize(null);
+
+		Assert.True(fast.ShowAd());
+		Assert.Equal(new[] { "touches off" }, heard);
+		revmob.gameObject.SendMessage("UserClosedTheAd", "Fullscreen");
+		Assert.Equal(new[] { "touches off", "touches on", "end" }, heard);
 	}
 
 	[Fact]
