@@ -61,6 +61,7 @@ static class Program
 
 		Drive(clock);
 		Ads();
+		Adapters();
 
 		Host.Frame(10);
 		Debug.Log("Ran 10 frames, " + Time.time.ToString("F2") + " s");
@@ -143,6 +144,23 @@ static class Program
 		Host.Frame();
 		GUI.pressedButton = "Rate";
 		Host.Frame();
+	}
+
+	/// <summary>Adapters on their SDK stand-ins, reading the plugin manager's local parameters: a RevMob banner on
+	/// this screen (an iPad's), a StoreKit purchase that the store answers unpaid, a Propeller match reported once.</summary>
+	static void Adapters()
+	{
+		var revmob = new GameObject("RevMobProvider", typeof(IOSRevmobProvider)).GetComponent<IOSRevmobProvider>();
+		revmob.Initialize(new[] { "revmob-app-id" });
+		revmob.ShowBanner(BannerPosition.bottom_center);
+		var store = new GameObject("StoreKitProvider", typeof(StoreKitProvider)).GetComponent<StoreKitProvider>();
+		store.PurchaseFailEvent += key => Debug.Log("Purchase failed: " + key + ", bought: " + store.IsInappBought(key));
+		store.Initialize();
+		store.BuyInapp("TEST_INAPP");
+		var propeller = new GameObject("PropellerSDKProvider", typeof(PropellerSDKProvider)).GetComponent<PropellerSDKProvider>();
+		propeller.Initialize();
+		propeller.SdkCompletedWithMatch(new System.Collections.Generic.Dictionary<string, string> { { "matchID", "m1" }, { "tournamentID", "t1" } });
+		Debug.Log("Match result reported: " + propeller.LaunchPropellerAferMatch(1234) + ", again: " + propeller.LaunchPropellerAferMatch(1234));
 	}
 
 	static T Control<T>(string name, float x, float y, float width, float height, Camera cam) where T : Component

@@ -105,7 +105,8 @@ public class AmazonIAPProvider : MonoBehaviour
     void PurchaseFail(string inapp)
     {
         purchaseInProgress = false;
-        OnPurchaseFail(inapp);
+        string key;
+        OnPurchaseFail(TryGetInappKey(inapp, out key) ? key : string.Empty);
     }
 
     void RestoreFail(string info)
