@@ -158,6 +158,7 @@ public partial class IOSMoPubProvider : MonoBehaviour, IAdsProvider {
     public bool HideBanner()
     {
         MoPubBinding.destroyBanner();
+        OnBannerHide();
         isBannerShow = false;
         return true;
     }

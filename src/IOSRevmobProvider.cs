@@ -410,7 +410,7 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
 
     /// <summary>
     /// iPad and iPhone 3 use suggestedSize as given, and other devices halve it (640x100 becomes
-    /// 320x50). Unlike the other overload, isBannerShow is left unchanged.
+    /// 320x50).
     /// </summary>
     public bool ShowBanner(BannerPosition bannerPosition, Vector2 suggestedSize, bool showOnlyInSuggestedSize)
     {
@@ -425,6 +425,7 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
 
        
         banner.Show();
+        isBannerShow = true;
         return true;
     }
 

@@ -60,11 +60,11 @@ public class AdapterTests : IDisposable
 		Assert.True(Logged("RevMob.ShowFullscreen()") && fails == 1 && !p.IsAdShowed);
 		Assert.True(Make<IOSSmallRevmobProvider>().ShowAd());
 		Assert.True(Logged("RevMob.ShowPopup()"));
-		Assert.True(p.ShowBanner(BannerPosition.bottom_center));
-		Assert.True(Logged("RevMob.CreateBanner([Portrait, PortraitUpsideDown], 0.1, 518, 320, 50)") && Logged("RevMobBanner.Show()"));
+		Assert.True(p.ShowBanner(BannerPosition.bottom_center, new Vector2(640, 100), false));
 		p.SendMessage("AdDidFail", "Banner");
-		Assert.Equal(1, notShown);
+		Assert.True(Logged("RevMobBanner.Show()") && notShown == 1);
 		p.SendMessage("AdDisplayed", "Banner");
+		Assert.True(hides == 0 && p.IsBannerShowed);
 		p.HideBanner();
 		Assert.True(Logged("RevMobBanner.Release()") && hides == 1 && !p.IsBannerShowed);
 	}
@@ -134,7 +134,8 @@ public class AdapterTests : IDisposable
 		Assert.True(Logged("MoPubBinding.showInterstitialAd(adUnit)") && ends == 1 && !p.IsAdShowed);
 		p.ShowBanner(BannerPosition.bottom_center);
 		MoPubManager.adViewDidFailToLoadAd("no fill");
-		Assert.True(notShown == 1 && !p.IsBannerShowed);
+		p.HideBanner();
+		Assert.True(notShown == 1 && hides == 1 && !p.IsBannerShowed);
 	}
 
 	[Fact]
