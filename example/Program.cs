@@ -6,7 +6,7 @@ using UnityEngine;
 
 static class Program
 {
-	static void Main()
+	static void Main(string[] args)
 	{
 		var root = AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
@@ -60,7 +60,7 @@ static class Program
 		Debug.Log("Time bar " + timeBar.bar.localScale.x.ToString("F2") + ", bubble: " + messages.bubble.spriteFont.text);
 
 		Drive(clock);
-		Ads();
+		Ads(Array.IndexOf(args, "android") >= 0);
 		Adapters();
 
 		Host.Frame(10);
@@ -122,9 +122,14 @@ static class Program
 		Debug.Log("Dragged down: gear state " + gear.State + ", indicator frame " + anim.frame + ", stick at y " + gear.stickModel.transform.position.y + ", player gear " + PlayerInput.Instance.gear);
 	}
 
-	/// <summary>The plugin manager in the editor: a banner, an ad closed after a few frames, a popup click.</summary>
-	static void Ads()
+	/// <summary>
+	/// The plugin manager in the editor, or on Android with "android" on the command line: a banner, an
+	/// ad closed after a few frames, a popup click. On Android the networks' and the popup's answers come
+	/// by the messages their SDKs send.
+	/// </summary>
+	static void Ads(bool android)
 	{
+		if (android) Application.platform = RuntimePlatform.Android;
 		PluginManager.PluginManagerIsReadyEvent += () => Debug.Log("Plugin manager ready");
 		PluginManager.EndOfAdEvent += () => Debug.Log("Ad ended");
 		PluginManager.PopupButtonClickEvent += button => Debug.Log("Popup button clicked: " + button);
@@ -137,11 +142,13 @@ static class Program
 		manager.ShowAd();
 		Host.Frame(3);
 		Debug.Log("On screen: " + string.Join(", ", GUI.drawn));
+		if (android) ((AndroidRevmobProvider)UnityEngine.Object.FindObjectOfType(typeof(AndroidRevmobProvider))).UserClosedTheAd("Fullscreen");
 		GUI.pressedButton = "Close";
 		Host.Frame(2);
 		Debug.Log("On screen: " + string.Join(", ", GUI.drawn));
 		manager.ShowPopup("Rate us", "Do you like the game?", new[] { "Later", "Rate" });
 		Host.Frame();
+		if (android) ((Component)UnityEngine.Object.FindObjectOfType(typeof(AndroidEtceteraProvider))).SendMessage("alertButtonClicked", "Rate");
 		GUI.pressedButton = "Rate";
 		Host.Frame();
 	}

@@ -34,7 +34,10 @@ public class PluginManager : MonoBehaviour
 		{
 			platformPluginManager = gameObject.AddComponent<EditorPluginManager>();
 		}
-		// On Android: AmazonPluginManager when isKindleDevice(), else AndroidPluginManager (issue 8).
+		else if(Application.platform == RuntimePlatform.Android)
+		{
+			platformPluginManager = isKindleDevice() ? (PlatformPluginManager)gameObject.AddComponent<AmazonPluginManager>() : gameObject.AddComponent<AndroidPluginManager>();
+		}
 		if(platformPluginManager == null)
 		{
 			Debug.LogWarning("No plugin manager for " + Application.platform);
@@ -63,6 +66,21 @@ public class PluginManager : MonoBehaviour
 			return null;
 		}
 		return value;
+	}
+
+	/// <summary>
+	/// A value of the platform's local parameters, by the game's name for it; when absent, false and
+	/// a log asking for the tag.
+	/// </summary>
+	public static bool TryGetLocalParameter(string key, out string value)
+	{
+		value = GetLocalParameter(key);
+		if(value == null)
+		{
+			Logger.Log("Plugin Manager dont have " + key + " in file with local parameters, please add this tag to local parameters file");
+			return false;
+		}
+		return true;
 	}
 
 	/// <summary>

@@ -30,15 +30,6 @@ public class PluginManagerTests
 		Host.Frame();
 	}
 
-	static string Logged(Action action)
-	{
-		var old = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); } finally { Console.SetOut(old); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void EditorManagerStartsFromItsConfigAndTheReadyEventFires()
 	{
@@ -210,7 +201,7 @@ public class PluginManagerTests
 
 		prompt.ShowValvitixPrompt(true);
 		Host.Frame();
-		Assert.Contains("Application.OpenURL https://example.com/new-game", Logged(() => Press("Get it now!")));
+		Assert.Contains("Application.OpenURL https://example.com/new-game", Scene.Logged(() => Press("Get it now!")));
 	}
 
 	[Fact]
@@ -254,7 +245,7 @@ public class PluginManagerTests
 			"<plist><dict><key>debug</key><true/><key>isLandscape</key><true/><key>xmlUpdateInterval_hours</key><real>24</real></dict></plist>");
 		Application.dataPath = dir;
 		EditorPluginManager manager = null;
-		var log = Logged(() => manager = Start());
+		var log = Scene.Logged(() => manager = Start());
 		Directory.Delete(dir, true);
 
 		Assert.Contains("Error: ERROR WHILE PARSING PLIST", log);

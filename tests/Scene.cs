@@ -20,4 +20,14 @@ static class Scene
 		Application.dataPath = Src;
 		Application.platform = RuntimePlatform.WindowsEditor;
 	}
+
+	/// <summary>What action writes to the log (the console).</summary>
+	public static string Logged(Action action)
+	{
+		var old = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(old); }
+		return log.ToString();
+	}
 }
