@@ -21,6 +21,7 @@ public class AndroidPluginManagerTests : IDisposable
 
 	static void Device(string model)
 	{
+		Leave();
 		Scene.New();
 		Application.platform = RuntimePlatform.Android;
 		SystemInfo.deviceModel = model;
@@ -28,7 +29,17 @@ public class AndroidPluginManagerTests : IDisposable
 
 	public void Dispose()
 	{
+		Leave();
 		SystemInfo.deviceModel = "PC";
+	}
+
+	/// <summary>
+	/// The SDKs' static events (AdMob's, Amazon's) outlive the scene: a manager left behind must read
+	/// as not started, or a later test's banner failure would reach it.
+	/// </summary>
+	static void Leave()
+	{
+		foreach (PlatformPluginManager old in UnityEngine.Object.FindObjectsOfType(typeof(PlatformPluginManager))) old.isXMLReaded = false;
 	}
 
 	static PlatformPluginManager Start()
