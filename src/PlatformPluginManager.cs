@@ -173,11 +173,13 @@ public abstract class PlatformPluginManager : MonoBehaviour
 		}
 		for(int i = 0; i != adSequence.Count; ++i)
 		{
+			// Blocked before asking, so an end or failure that a network reports at once frees it again.
+			adShowed.Block();
 			if(TryShowAd(adSequence.GetNextAd()))
 			{
-				adShowed.Block();
 				return true;
 			}
+			adShowed.Unblock();
 		}
 		Logger.Log("No network of the ad sequence showed an ad");
 		return false;
@@ -191,11 +193,12 @@ public abstract class PlatformPluginManager : MonoBehaviour
 		}
 		for(int i = 0; i != moreGamesSequence.Count; ++i)
 		{
+			moreGamesShowed = true;
 			if(TryShowMoreGames(moreGamesSequence.GetNextAd()))
 			{
-				moreGamesShowed = true;
 				return true;
 			}
+			moreGamesShowed = false;
 		}
 		Logger.Log("No network of the more games sequence showed more games");
 		return false;

@@ -134,8 +134,8 @@ public class AndroidPluginManagerTests : IDisposable
 		Assert.False(manager.adShowed.IsBlocked);
 		Assert.True(manager.ShowAd());
 		Find<AndroidChartBoostProvider>().SendMessage("onAdFailed", "no fill");
+		// RevMob's more games only opens a link and ends at once, which frees the manager.
 		Assert.True(manager.ShowMoreGames());
-		Find<AndroidChartBoostProvider>().SendMessage("onMoreGamesClosed", "");
 		PluginManager.EndOfAdEvent -= onEnd;
 		PluginManager.DisableAllTouchesEvent -= onOff;
 		PluginManager.EnableAllTouchesEvent -= onOn;

@@ -119,7 +119,7 @@ public class PluginManagerTests
 		Assert.True(manager.ShowMoreGames());
 		Assert.False(manager.ShowAd());
 		Host.Frame();
-		Assert.Contains("CB more games", GUI.drawn);
+		Assert.Contains("RM more games", GUI.drawn);
 		Press("Close");
 		Assert.False(manager.moreGamesShowed);
 	}
