@@ -12,9 +12,6 @@ static class Program
 		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
 		Application.dataPath = Path.Combine(root, "src");
 
-		var product = new InappProduct { productIdentifier = "unlock_all", title = "Unlock all", price = "0.99", formattedPrice = "$0.99", currencyCode = "USD" };
-		Debug.Log(product);
-
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		var scores = LevelScoreManager.Instance;
 		if (scores.LoadModeScores(GameMode.Standard, GameDifficulty.Normal, VehicleType.Tank) == null)
@@ -62,9 +59,6 @@ static class Program
 		Drive(clock);
 		Ads(Array.IndexOf(args, "android") >= 0);
 		Adapters();
-
-		Host.Frame(10);
-		Debug.Log("Ran 10 frames, " + Time.time.ToString("F2") + " s");
 	}
 
 	/// <summary>The next level, with the driving controls on a GUI camera of one unit per pixel (screen centre at the origin).</summary>
@@ -92,7 +86,7 @@ static class Program
 		Input.acceleration = new Vector3(0, -0.3f, 0);
 		for (int i = 0; i < 20; i++)
 		{
-			Touch(new Vector2(912, 134), new Vector2(242, 184 + 10 * Mathf.Min(i, 8)));
+			Touch(new Vector2(912, 134), new Vector2(242, 184 + 10 * Math.Min(i, 8)));
 			Host.Frame();
 			if (i % 5 == 4)
 				Debug.Log(string.Format("Frame {0}: pedal {1:F2} (height {2:F0}), wheel {3:F2}, tilt {4:F2}, clock {5:F1} s", i + 1, pedal.Value, pedal.renderer.bounds.size.y, wheel.Value, tilt.Value, level.ElapsedTime));

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static void DeleteAll() { values.Clear(); }
 	}
 
 	public class TextAsset : Object
@@ -85,7 +84,6 @@ namespace UnityEngine
 	{
 		public static int width = 1024;
 		public static int height = 768;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 	}
 
 	public static class SystemInfo
@@ -172,7 +170,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
 		public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Answer<T>(); }
-		public T GetStatic<T>(string fieldName) { Log(fieldName, new object[0]); return default(T); }
 
 		T Answer<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T); }
 
