@@ -145,6 +145,23 @@ public class AndroidPluginManagerTests : IDisposable
 	}
 
 	[Fact]
+	public void EachAndroidNetworkShowsItsAdThroughItsSdkAndHearsItsEnd()
+	{
+		var manager = Start();
+		foreach (var tag in new[] { "CB", "PH", "MM", "LinkPopup", "EB", "MP", "AB", "AL" })
+		{
+			var network = manager.adsProviders[tag];
+			network.EndOfAdEvent += () => heard.Add(tag);
+			var log = Scene.Logged(() => Assert.True(network.ShowAd()));
+			Assert.Matches(@"^\w+\.\w+\(", log);
+			Assert.True(network.IsAdShowed);
+			((Component)network).SendMessage("onAdClosed", "");
+			Assert.False(network.IsAdShowed);
+		}
+		Assert.Equal(new[] { "CB", "PH", "MM", "LinkPopup", "EB", "MP", "AB", "AL" }, heard);
+	}
+
+	[Fact]
 	public void LeaderboardHidesTheBannerFirst()
 	{
 		var manager = Start();
