@@ -112,8 +112,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		public Mesh mesh = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+		public Mesh sharedMesh = new Mesh();
 	}
 
 	public class ParticleSystem : Component
