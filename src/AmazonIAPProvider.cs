@@ -106,7 +106,11 @@ public class AmazonIAPProvider : MonoBehaviour
     {
         purchaseInProgress = false;
         string key;
-        OnPurchaseFail(TryGetInappKey(inapp, out key) ? key : string.Empty);
+        if (!TryGetInappKey(inapp, out key))
+        {
+            key = string.Empty;
+        }
+        OnPurchaseFail(key);
     }
 
     void RestoreFail(string info)
@@ -152,7 +156,9 @@ public class AmazonIAPProvider : MonoBehaviour
         {
             string key;
             if (TryGetInappKey(item.sku, out key))
+            {
                 products[key] = item;
+            }
         }
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System;
 
 public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 {

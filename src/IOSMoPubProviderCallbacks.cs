@@ -8,35 +8,35 @@ using UnityEngine;
 /// </summary>
 public partial class IOSMoPubProvider
 {
-	void Awake()
-	{
-		MoPubManager.adViewDidFailToLoadAdEvent += ShowBannerFail;
-		MoPubManager.interstitialDidLoadAdEvent += InterstitialLoaded;
-		MoPubManager.interstitialDidFailToLoadAdEvent += InterstitialFailed;
-		MoPubManager.interstitialDidDismissEvent += InterstitialDismissed;
-	}
+    void Awake()
+    {
+        MoPubManager.adViewDidFailToLoadAdEvent += ShowBannerFail;
+        MoPubManager.interstitialDidLoadAdEvent += InterstitialLoaded;
+        MoPubManager.interstitialDidFailToLoadAdEvent += InterstitialFailed;
+        MoPubManager.interstitialDidDismissEvent += InterstitialDismissed;
+    }
 
-	public bool ShowMoreGames()
-	{
-		return false;
-	}
+    public bool ShowMoreGames()
+    {
+        return false;
+    }
 
-	void InterstitialLoaded(string adUnitId)
-	{
-		if (isAdShow)
-			MoPubBinding.showInterstitialAd(adUnitId);
-	}
+    void InterstitialLoaded(string adUnitId)
+    {
+        if (isAdShow)
+            MoPubBinding.showInterstitialAd(adUnitId);
+    }
 
-	void InterstitialFailed(string adUnitId)
-	{
-		isAdShow = false;
-		OnAdFail();
-	}
+    void InterstitialFailed(string adUnitId)
+    {
+        isAdShow = false;
+        OnAdFail();
+    }
 
-	void InterstitialDismissed(string adUnitId)
-	{
-		isAdShow = false;
-		OnEndOfAd();
-	}
+    void InterstitialDismissed(string adUnitId)
+    {
+        isAdShow = false;
+        OnEndOfAd();
+    }
 }
 #endif

@@ -52,12 +52,12 @@ public class ObserverCollider : MonoBehaviour
 		{
 			if (t.position.x != touch.LastPos.x || t.position.y != touch.LastPos.y)
 			{
-				touch.LastPos = t.position;
 				if (!isMoving)
 				{
 					isMoving = true;
 					Raise(BeginMove);
 				}
+				touch.LastPos = t.position;
 				Raise(Moving);
 			}
 			return;

@@ -37,6 +37,7 @@ public class ParticleSystemWrapper : MonoBehaviour, IAnimation
             if (elapsed > particleSystem.duration && particleSystem.loop)
             {
                 startTime = Time.realtimeSinceStartup;
+                elapsed = 0;
             }
             yield return null;
         }

@@ -29,6 +29,7 @@ public class ProgressBarSteady : MonoBehaviour
 	
 	void Start()
 	{
+		instance = this;
 		LevelManager.Instance.LevelLoaded += LevelLoaded;
 		
 		// The highlight pulses between fully transparent and fully opaque copies of its own color.

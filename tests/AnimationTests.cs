@@ -85,6 +85,7 @@ public class AnimationTests
 		var go = new GameObject("sparks", typeof(ParticleSystem), typeof(ParticleSystemWrapper));
 		var particles = go.GetComponent<ParticleSystem>();
 		particles.duration = 0.1f;
+		particles.loop = false;
 		Host.Frame();
 		go.GetComponent<ParticleSystemWrapper>().Play();
 		Assert.True(particles.isPlaying);
@@ -95,5 +96,14 @@ public class AnimationTests
 		var last = particles.time;
 		Host.Frame(3);
 		Assert.Equal(last, particles.time);
+
+		// A looping system starts over after its duration and keeps stepping.
+		particles.loop = true;
+		go.GetComponent<ParticleSystemWrapper>().Play();
+		Host.Frame(20);
+		last = particles.time;
+		Host.Frame();
+		Assert.InRange(particles.time, 0f, 0.13f);
+		Assert.NotEqual(last, particles.time);
 	}
 }

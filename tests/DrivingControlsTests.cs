@@ -75,12 +75,12 @@ public class DrivingControlsTests
 	{
 		var wheel = Wheel(0);
 		Touch(80, 0);
-		Touch(80, 5);
 		Touch(80, 40);
 		Host.Frame(10);
 		Assert.Equal(0f, wheel.Value);
-		// Measured from the anchor at 5, not from 40: 20 units up still turns left.
-		Touch(80, 25);
+		// Measured from where the finger came down, not from 40: the drag's first step, 20 units
+		// up, turns left.
+		Touch(80, 20);
 		Host.Frame(10);
 		Assert.True(wheel.Value < 0);
 	}

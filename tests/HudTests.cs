@@ -169,6 +169,9 @@ public class HudTests
 		Assert.False(steady.gameObject.active);
 		Load(60, -1, 6);
 		Assert.False(steady.gameObject.active);
+		// A penalty while the bar is hidden still shows its message.
+		level.ApplyTimePenalty(5);
+		Assert.Equal("-5s", label.spriteFont.text);
 		Load(60, 2, 6);
 		Assert.True(steady.gameObject.active);
 	}

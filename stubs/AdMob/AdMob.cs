@@ -8,7 +8,7 @@ public enum AdMobAdPlacement { TopLeft, TopCenter, TopRight, BottomLeft, BottomC
 public static class AdMobAndroid
 {
 	public static void init(string publisherId) { SdkCall.Log("AdMobAndroid.init", publisherId); }
-	public static void setTestDevices(string[] devices) { SdkCall.Log("AdMobAndroid.setTestDevices", devices); }
+	public static void setTestDevices(string[] devices) { SdkCall.Log("AdMobAndroid.setTestDevices", (object)devices); }
 	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement) { SdkCall.Log("AdMobAndroid.createBanner", type, placement); }
 	public static void destroyBanner() { SdkCall.Log("AdMobAndroid.destroyBanner"); }
 }

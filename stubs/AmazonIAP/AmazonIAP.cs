@@ -10,7 +10,7 @@ public static class AmazonIAP
 {
 	public static void initiateItemDataRequest(string[] skus)
 	{
-		SdkCall.Log("AmazonIAP.initiateItemDataRequest", skus);
+		SdkCall.Log("AmazonIAP.initiateItemDataRequest", (object)skus);
 		AmazonIAPManager.itemDataRequestFinished(new List<string>(), new List<AmazonItem>());
 	}
 

@@ -10,7 +10,7 @@ public static class GoogleIAB
 	static string listener;
 
 	public static void init(string publicKey, string listenerName) { SdkCall.Log("GoogleIAB.init", publicKey, listenerName); listener = listenerName; }
-	public static void queryInventory(string[] skus) { SdkCall.Log("GoogleIAB.queryInventory", skus); }
+	public static void queryInventory(string[] skus) { SdkCall.Log("GoogleIAB.queryInventory", (object)skus); }
 	public static void restoreTransactions() { SdkCall.Log("GoogleIAB.restoreTransactions"); }
 
 	public static void purchaseProduct(string sku)

@@ -1,6 +1,6 @@
 // Stands in for Unity's player loop: the host's part calls Frame to run frames (Start before a
-// behaviour's first Update, then Update, the coroutine steps and OnGUI on active objects), and
-// Clear to unload the scene.
+// behaviour's first Update, then Update, the coroutine steps and OnGUI on active objects; a
+// coroutine started during this frame resumes on the next), and Clear to unload the scene.
 using System.Linq;
 
 namespace UnityEngine
@@ -12,6 +12,7 @@ namespace UnityEngine
 			for (int i = 0; i < count; i++)
 			{
 				Time.time += Time.deltaTime;
+				var due = Behaviours().Select(b => new { b, routines = b.coroutines.ToArray() }).ToArray();
 				foreach (var b in Running().Where(b => !b.started).ToArray())
 				{
 					b.started = true;
@@ -19,10 +20,10 @@ namespace UnityEngine
 					if (routine != null) b.StartCoroutine(routine);
 				}
 				foreach (var b in Running().Where(b => b.started)) b.Invoke("Update", null);
-				foreach (var b in Behaviours().Where(b => b.gameObject.active))
+				foreach (var d in due.Where(d => d.b.gameObject.active))
 				{
-					foreach (var c in b.coroutines.ToArray()) c.Step();
-					b.coroutines.RemoveAll(c => c.done);
+					foreach (var c in d.routines) c.Step();
+					d.b.coroutines.RemoveAll(c => c.done);
 				}
 				GUI.drawn.Clear();
 				foreach (var b in Running().Where(b => b.started)) b.Invoke("OnGUI", null);

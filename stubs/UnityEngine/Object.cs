@@ -150,6 +150,7 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
+			if (!active) return new T[0];
 			var found = new List<T>(components.OfType<T>());
 			foreach (var t in transform.children) found.AddRange(t.gameObject.GetComponentsInChildren<T>());
 			return found.ToArray();
