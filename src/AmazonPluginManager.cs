@@ -235,6 +235,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				{
 					adsProviders[actualBanner].HideBanner();
 				}
+					gameCenterDisplayed = true;
 					gameCenter.ShowLeaderboard(leaderboardId, timeScope);
 				
 			}
@@ -251,6 +252,7 @@ public class AmazonPluginManager: PlatformPluginManager
 					adsProviders[actualBanner].HideBanner();
 				}
 				{
+					gameCenterDisplayed = true;
 					gameCenter.ShowLeaderboards(timeScope);
 				}
 				
@@ -308,6 +310,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				{
 					adsProviders[actualBanner].HideBanner();
 				}
+					gameCenterDisplayed = true;
 					gameCenter.ShowAchievements();
 				
 			}
@@ -360,6 +363,7 @@ public class AmazonPluginManager: PlatformPluginManager
 		*/
 		public override void BuyInapp(string key)
 		{
+			buyingInAppInProgress = true;
 			storeKit.BuyInapp(key);
 		}
 
@@ -403,6 +407,7 @@ public class AmazonPluginManager: PlatformPluginManager
 	    */
 		public override void ShowPopup(string title, string message, string[] buttons)
 		{
+				etceteraDisplayed = true;
 				etcetera.ShowPopup(title, message, buttons);
 		}
 		
@@ -418,6 +423,7 @@ public class AmazonPluginManager: PlatformPluginManager
 		*/
 		public override void ShowPrompt(string title, string message, string[] placeHolders, bool autocomplete )
 		{
+			etceteraDisplayed = true;
 			etcetera.ShowPrompt(title, message, placeHolders, autocomplete);
 		}
 
@@ -811,6 +817,8 @@ public class AmazonPluginManager: PlatformPluginManager
 				go=new GameObject("AndroidAdbuddizProvider", new Type[] {typeof(AndroidAdbuddizProvider)});
 				adsProviders.Add("AB", go.GetComponent<AndroidAdbuddizProvider>());
 				adsProviders["AB"].Initialize(transform, null);
+				adsProviders["AB"].EndOfAdEvent+=EndOfAd;
+				adsProviders["AB"].AdFailEvent+=AdFail;
 			}
 				
 			if(!PluginManager.isKindleDevice()) 

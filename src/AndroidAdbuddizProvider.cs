@@ -1,10 +1,12 @@
 /// <summary>
-/// AdBuddiz on Android: fullscreen ads, cached at init. It takes no keys and reports nothing back.
+/// AdBuddiz on Android: fullscreen ads, cached at init. It takes no keys; its SDK reports the ad's
+/// close and failure.
 /// </summary>
 public class AndroidAdbuddizProvider : AndroidAdsProvider
 {
 	protected override void Init(string[] ids)
 	{
+		AdBuddizAndroid.init(name);
 		AdBuddizAndroid.cacheAds();
 	}
 

@@ -187,6 +187,7 @@ public class AndroidPluginManager:PlatformPluginManager
         {
             adsProviders[actualBanner].HideBanner();
         }
+        gameCenterDisplayed = true;
         gameCenter.ShowLeaderboard(leaderboardId, timeScope);
     }
 
@@ -200,6 +201,7 @@ public class AndroidPluginManager:PlatformPluginManager
         {
             adsProviders[actualBanner].HideBanner();
         }
+        gameCenterDisplayed = true;
         gameCenter.ShowLeaderboards(timeScope);
     }
 
@@ -229,6 +231,7 @@ public class AndroidPluginManager:PlatformPluginManager
         {
             adsProviders[actualBanner].HideBanner();
         }
+        gameCenterDisplayed = true;
         gameCenter.ShowAchievements();
     }
 
@@ -267,6 +270,7 @@ public class AndroidPluginManager:PlatformPluginManager
 
     public override void BuyInapp(string key)
     {
+        buyingInAppInProgress = true;
         storeKit.BuyInapp(key);
     }
 
@@ -300,11 +304,13 @@ public class AndroidPluginManager:PlatformPluginManager
 
     public override void ShowPopup(string title, string message, string[] buttons)
     {
+        etceteraDisplayed = true;
         etcetera.ShowPopup(title, message, buttons);
     }
 
     public override void ShowPrompt(string title, string message, string[] placeHolders, bool autocomplete)
     {
+        etceteraDisplayed = true;
         etcetera.ShowPrompt(title, message, placeHolders, autocomplete);
     }
 
@@ -729,6 +735,8 @@ public class AndroidPluginManager:PlatformPluginManager
         pluginChild = new GameObject("AndroidAdbuddizProvider", typeof(AndroidAdbuddizProvider)); ;
         adsProviders.Add("AB", pluginChild.GetComponent<AndroidAdbuddizProvider>());
         adsProviders["AB"].Initialize(transform, null);
+        adsProviders["AB"].EndOfAdEvent += EndOfAd;
+        adsProviders["AB"].AdFailEvent += AdFail;
 
 
         //Applovin

@@ -380,8 +380,9 @@ public class EditorPluginManager : PlatformPluginManager
 	void InitProviders()
 	{
 		adsProviders = new Dictionary<string, IAdsProvider>();
-		// Every tag maps to an editor provider that only records its provider name; tags must be
-		// unique because Dictionary.Add throws on duplicates.
+		// Every tag maps to an editor provider that draws an ad, more games or a banner of its own
+		// for that network and reports their end; tags must be unique because Dictionary.Add
+		// throws on duplicates.
 		InitProvider("AM", InterestitialProvider.AM, adsProviders);
 		InitProvider("RM", InterestitialProvider.RM, adsProviders);
 		InitProvider("CB", InterestitialProvider.CB, adsProviders);

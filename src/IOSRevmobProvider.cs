@@ -446,9 +446,9 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
         {
             banner.Hide();
             banner.Release();
-            isBannerShow = false;
             isBannerRecived = false;
         }
+        isBannerShow = false;
         OnBannerHide();
         return true;
     }

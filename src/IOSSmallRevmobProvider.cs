@@ -55,6 +55,11 @@ public class IOSSmallRevmobProvider : MonoBehaviour, IAdsProvider
 
     public bool ShowAd()
     {
+        if (revmobProvider == null)
+        {
+            Logger.Log("Small RevMob has no RevMob provider to show an ad");
+            return false;
+        }
         return revmobProvider.ShowAd(AdType.small);
        
     }

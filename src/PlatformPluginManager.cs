@@ -182,6 +182,7 @@ public abstract class PlatformPluginManager : MonoBehaviour
 			adShowed.Unblock();
 		}
 		Logger.Log("No network of the ad sequence showed an ad");
+		ShowHiddenBanner();
 		return false;
 	}
 
@@ -201,6 +202,7 @@ public abstract class PlatformPluginManager : MonoBehaviour
 			moreGamesShowed = false;
 		}
 		Logger.Log("No network of the more games sequence showed more games");
+		ShowHiddenBanner();
 		return false;
 	}
 
@@ -257,26 +259,47 @@ public abstract class PlatformPluginManager : MonoBehaviour
 	public abstract void GetChallengeCounts();
 	#endregion
 
-	#region Raisers
-	protected void EndOfAd()
+	/// <summary>
+	/// The game is back in front, so the leaderboards or achievements that the platform showed are
+	/// closed.
+	/// </summary>
+	void OnApplicationPause(bool pause)
 	{
-		adShowed.Unblock();
-		// A banner hidden for the ad comes back.
+		if(!pause)
+		{
+			gameCenterDisplayed = false;
+		}
+	}
+
+	#region Raisers
+	/// <summary>
+	/// A banner hidden for an ad or more games comes back.
+	/// </summary>
+	void ShowHiddenBanner()
+	{
 		if(bannerIsVisible && !bannerShowed && lastBannerParameters != null)
 		{
 			ShowBanner(lastBannerParameters);
 		}
+	}
+
+	protected void EndOfAd()
+	{
+		adShowed.Unblock();
+		ShowHiddenBanner();
 		PluginManager.OnEndOfAd();
 	}
 
 	protected void AdFail()
 	{
 		adShowed.Unblock();
+		ShowHiddenBanner();
 	}
 
 	protected void EndOfMoreGames()
 	{
 		moreGamesShowed = false;
+		ShowHiddenBanner();
 	}
 
 	protected void OnDisableAllTouches()
@@ -291,11 +314,13 @@ public abstract class PlatformPluginManager : MonoBehaviour
 
 	protected void OnPurchaseSucesfull(string key)
 	{
+		buyingInAppInProgress = false;
 		PluginManager.OnPurchaseSucesfull(key);
 	}
 
 	protected void OnPurchaseFail(string key)
 	{
+		buyingInAppInProgress = false;
 		PluginManager.OnPurchaseFail(key);
 	}
 
@@ -326,26 +351,31 @@ public abstract class PlatformPluginManager : MonoBehaviour
 
 	protected void OnPopupClick(string button)
 	{
+		etceteraDisplayed = false;
 		PluginManager.OnPopupClick(button);
 	}
 
 	protected void OnPopupCancelled()
 	{
+		etceteraDisplayed = false;
 		PluginManager.OnPopupCancelled();
 	}
 
 	protected void OnPomptFinished(string text)
 	{
+		etceteraDisplayed = false;
 		PluginManager.OnPromptWithOneFieldFinished(text);
 	}
 
 	protected void OnPomptFinished(string first, string second)
 	{
+		etceteraDisplayed = false;
 		PluginManager.OnPromptWithTwoFieldFinished(first, second);
 	}
 
 	protected void OnPomptCancelled()
 	{
+		etceteraDisplayed = false;
 		PluginManager.OnPromptCancelled();
 	}
 

@@ -1,6 +1,7 @@
 #region
 
 using UnityEngine;
+using System.Collections.Generic;
 
 #endregion
 
@@ -57,6 +58,7 @@ public class StoreKitProvider : MonoBehaviour
 
     private bool purchaseInProgress = false;
     private bool restoreInProgress = false;
+    private Dictionary<string, StoreKitProduct> products = null;
    
     /// <summary>
     /// The in-progress flag is cleared before notifying. A product id with no mapped key is still
@@ -84,10 +86,31 @@ public class StoreKitProvider : MonoBehaviour
         purchaseInProgress = false;
         string key;
         if (!TryGetInappKey(inapp, out key))
+        {
             key = string.Empty;
+        }
         else
+        {
             PlayerPrefs.SetInt(FastHash.GenerateFastUniqueHash(key), 1);
+        }
         OnPurchaseSucesfull(key);
+    }
+
+    /// <summary>
+    /// Keeps the store's products by key, where GetInappPrice reads them.
+    /// </summary>
+    void ProductListReceived(List<StoreKitProduct> productList)
+    {
+        products = new Dictionary<string, StoreKitProduct>();
+        foreach (StoreKitProduct product in productList)
+        {
+            string key;
+            if (TryGetInappKey(product.productIdentifier, out key))
+            {
+                products[key] = product;
+            }
+        }
+        OnInitInappsSuccessfull();
     }
 
     void RestoreFail(string info)
@@ -109,7 +132,7 @@ public class StoreKitProvider : MonoBehaviour
             transform.parent = parent;
         }
         this.purchaseInProgress = false;
-        StoreKitManager.productListReceivedEvent += OnInitInappsSuccessfull;
+        StoreKitManager.productListReceivedEvent += ProductListReceived;
         StoreKitManager.purchaseSuccessfulEvent += PurchaseSuccessfull;
         StoreKitManager.purchaseFailedEvent += PurchaseFail;
         StoreKitManager.restoreTransactionsFinishedEvent += RestoreSuccessfull;
@@ -199,7 +222,19 @@ public class StoreKitProvider : MonoBehaviour
     public string GetInappPrice(string key, bool getFormattedPrice, out string priceSymbol)
     {
         priceSymbol = string.Empty;
-        return string.Empty;
+        if (products == null || !products.ContainsKey(key))
+        {
+            return string.Empty;
+        }
+
+        priceSymbol = products[key].currencySymbol;
+
+        if (getFormattedPrice)
+        {
+            return products[key].formattedPrice;
+        }
+
+        return products[key].price;
     }
    
     public void DisplayAppInStore(string appId)

@@ -67,6 +67,11 @@ public class AdapterTests : IDisposable
 		Assert.True(hides == 0 && p.IsBannerShowed);
 		p.HideBanner();
 		Assert.True(Logged("RevMobBanner.Release()") && hides == 1 && !p.IsBannerShowed);
+		// A banner hidden before the SDK displays it is hidden as it arrives.
+		p.ShowBanner(BannerPosition.bottom_center);
+		p.HideBanner();
+		p.SendMessage("AdDisplayed", "Banner");
+		Assert.True(hides == 3 && !p.IsBannerShowed);
 	}
 
 	[Fact]

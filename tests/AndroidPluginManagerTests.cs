@@ -54,7 +54,7 @@ public class AndroidPluginManagerTests : IDisposable
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	}
 
-	/// <summary>Starts from a copy of the data files in which edit has changed the local parameters.</summary>
+	/// <summary>Starts from a copy of the data files (the local and the remote parameters) as edit has changed them.</summary>
 	static string StartFromEdited(Func<string, string> edit, out PlatformPluginManager manager)
 	{
 		var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -62,7 +62,7 @@ public class AndroidPluginManagerTests : IDisposable
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, file)));
 			var text = File.ReadAllText(Path.Combine(Scene.Src, file));
-			File.WriteAllText(Path.Combine(dir, file), file == LocalParameters ? edit(text) : text);
+			File.WriteAllText(Path.Combine(dir, file), edit(text));
 		}
 		Application.dataPath = dir;
 		PlatformPluginManager started = null;
@@ -142,6 +142,18 @@ public class AndroidPluginManagerTests : IDisposable
 
 		Assert.Equal(new[] { "touches off", "end", "touches on" }, heard);
 		Assert.False(manager.adShowed.IsBlocked || manager.moreGamesShowed);
+	}
+
+	[Fact]
+	public void SmallRevmobWithNoRevmobRefusesAndAdBuddizsCloseOrFailureFreesTheManager()
+	{
+		StartFromEdited(text => text.Replace("FRM,CB,RM", "rm,AB"), out var manager);
+		Assert.Contains("AdBuddizAndroid.showAd()", Scene.Logged(() => Assert.True(manager.ShowAd())));
+		Assert.False(manager.ShowAd());
+		Find<AndroidAdbuddizProvider>().SendMessage("onAdClosed", "");
+		Assert.True(manager.ShowAd());
+		Find<AndroidAdbuddizProvider>().SendMessage("onAdFailed", "no fill");
+		Assert.False(manager.adShowed.IsBlocked);
 	}
 
 	[Fact]
@@ -227,13 +239,16 @@ public class AndroidPluginManagerTests : IDisposable
 	public void LeaderboardGateRefusesWhileAnythingIsShownButNotForBlockedAds()
 	{
 		var manager = (AndroidPluginManager)Start();
+		var store = Find<AndroidIABProvider>();
+		// The store's answer goes to the name given at init: renamed, the purchase stays under way until the test answers it.
+		store.gameObject.name = "purchase dialog open";
 		var cases = new (Action<bool> set, bool answer)[] {
 			(on => { if (on) manager.adShowed.Block(); else manager.adShowed.Unblock(); }, false),
 			(on => manager.moreGamesShowed = on, false),
 			(on => manager.blockAllAds = on, true),
-			(on => manager.gameCenterDisplayed = on, false),
-			(on => manager.etceteraDisplayed = on, false),
-			(on => manager.buyingInAppInProgress = on, false),
+			(on => { if (on) manager.ShowLeaderboards(LeaderboardTimeScope.AllTime); else manager.SendMessage("OnApplicationPause", false); }, false),
+			(on => { if (on) manager.ShowPopup("Rate us", "Like it?", new[] { "Rate" }); else Find<AndroidEtceteraProvider>().SendMessage("alertButtonClicked", "Rate"); }, false),
+			(on => { if (on) manager.BuyInapp("iap_no_ads"); else store.SendMessage("purchaseFailed", "com.example.game.no_ads"); }, false),
 		};
 		foreach (var (set, answer) in cases)
 		{

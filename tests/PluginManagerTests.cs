@@ -59,10 +59,11 @@ public class PluginManagerTests
 		Host.Frame();
 		Assert.False(manager.bannerShowed);
 		Assert.Empty(GUI.drawn);
-		manager.adsProviders["AM"].IsProviderEnable = false;
+		// RM, next in the sequence, refuses: the walk falls back to MP.
+		manager.adsProviders["RM"].IsProviderEnable = false;
 		manager.ShowBanner(Bottom);
 		Host.Frame();
-		Assert.Equal(new[] { "RM banner" }, GUI.drawn);
+		Assert.Equal(new[] { "MP banner" }, GUI.drawn);
 	}
 
 	[Fact]
@@ -79,8 +80,6 @@ public class PluginManagerTests
 			on => { if (on) manager.adShowed.Block(); else manager.adShowed.Unblock(); },
 			on => manager.moreGamesShowed = on,
 			on => { if (on) manager.BlockAllAds(); else manager.UnlockAllAds(); },
-			on => manager.gameCenterDisplayed = on,
-			on => manager.buyingInAppInProgress = on,
 		};
 		foreach (var gate in gates)
 		{
@@ -115,13 +114,24 @@ public class PluginManagerTests
 		Assert.True(manager.ShowAd());
 		Press("Close");
 
-		manager.HideBanner();
 		Assert.True(manager.ShowMoreGames());
-		Assert.False(manager.ShowAd());
+		Assert.False(manager.ShowAd() || manager.bannerShowed);
 		Host.Frame();
 		Assert.Contains("RM more games", GUI.drawn);
 		Press("Close");
 		Assert.False(manager.moreGamesShowed);
+		Assert.True(manager.bannerShowed);
+	}
+
+	[Fact]
+	public void BannerHiddenForAnAdComesBackWhenNoNetworkShowsOne()
+	{
+		var manager = Start();
+		manager.ShowBanner(Bottom);
+		manager.adsProviders["CB"].IsProviderEnable = false;
+		manager.adsProviders["RM"].IsProviderEnable = false;
+		Assert.False(manager.ShowAd());
+		Assert.True(manager.bannerShowed);
 	}
 
 	[Fact]

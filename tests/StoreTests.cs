@@ -48,7 +48,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void StoreKitAnswersUnpaidThenTakesAPaidPurchaseAndRestores()
+	public void StoreKitAnswersUnpaidThenTakesAPaidPurchaseRestoresAndPrices()
 	{
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		var p = Make<StoreKitProvider>();
@@ -63,6 +63,10 @@ public class StoreTests : IDisposable
 		StoreKitManager.purchaseSuccessful("com.game.unlock");
 		p.RestoreInapps();
 		Assert.True(bought == "unlock_all" && p.IsInappBought("unlock_all") && restores == 1);
+		StoreKitManager.productListReceived(new List<StoreKitProduct> { new StoreKitProduct { productIdentifier = "com.game.unlock", price = "0.99", formattedPrice = "$0.99", currencySymbol = "$" } });
+		string symbol;
+		Assert.Equal("0.99", p.GetInappPrice("unlock_all", false, out symbol));
+		Assert.True(p.GetInappPrice("unlock_all", true, out symbol) == "$0.99" && symbol == "$");
 	}
 
 	[Fact]

@@ -1,14 +1,24 @@
 // Stands in for the iOS StoreKit binding that StoreKitProvider reaches: the requests (StoreKitBinding)
 // and StoreKitManager, whose events carry the store's answers. Each call logs itself. The store
-// answers a product request with nothing known, a purchase as unpaid (failed) and a restore as
+// answers a product request with no products known, a purchase as unpaid (failed) and a restore as
 // finished with nothing bought; any other answer, a paid purchase included, is raised by the host's
 // part through the manager's method of the same name.
+using System.Collections.Generic;
+
+public class StoreKitProduct
+{
+	public string productIdentifier;
+	public string price;
+	public string formattedPrice;
+	public string currencySymbol;
+}
+
 public static class StoreKitBinding
 {
 	public static void requestProductData(string[] productIdentifiers)
 	{
-		SdkCall.Log("StoreKitBinding.requestProductData", productIdentifiers);
-		StoreKitManager.productListReceived();
+		SdkCall.Log("StoreKitBinding.requestProductData", (object)productIdentifiers);
+		StoreKitManager.productListReceived(new List<StoreKitProduct>());
 	}
 
 	public static void purchaseProduct(string productIdentifier, int quantity)
@@ -26,13 +36,13 @@ public static class StoreKitBinding
 
 public static class StoreKitManager
 {
-	public static event System.Action productListReceivedEvent;
+	public static event System.Action<List<StoreKitProduct>> productListReceivedEvent;
 	public static event System.Action<string> purchaseSuccessfulEvent;
 	public static event System.Action<string> purchaseFailedEvent;
 	public static event System.Action restoreTransactionsFinishedEvent;
 	public static event System.Action<string> restoreTransactionsFailedEvent;
 
-	public static void productListReceived() { if (productListReceivedEvent != null) productListReceivedEvent(); }
+	public static void productListReceived(List<StoreKitProduct> productList) { if (productListReceivedEvent != null) productListReceivedEvent(productList); }
 	public static void purchaseSuccessful(string productIdentifier) { if (purchaseSuccessfulEvent != null) purchaseSuccessfulEvent(productIdentifier); }
 	public static void purchaseFailed(string productIdentifier) { if (purchaseFailedEvent != null) purchaseFailedEvent(productIdentifier); }
 	public static void restoreTransactionsFinished() { if (restoreTransactionsFinishedEvent != null) restoreTransactionsFinishedEvent(); }
