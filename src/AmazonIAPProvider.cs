@@ -20,7 +20,7 @@ public class AmazonIAPProvider : MonoBehaviour
 	public event AdAction InitInappsSuccessfullEvent;
     #endregion
 
-    private bool purchaseInProgress = false;
+    internal bool purchaseInProgress = false;
     private bool restoreInProgress = false;
 
     private bool initializedSuccesfull = false;

@@ -235,7 +235,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				{
 					adsProviders[actualBanner].HideBanner();
 				}
-					gameCenterDisplayed = true;
+					gameCenterDisplayed = AGSClient.IsServiceReady();
 					gameCenter.ShowLeaderboard(leaderboardId, timeScope);
 				
 			}
@@ -252,7 +252,7 @@ public class AmazonPluginManager: PlatformPluginManager
 					adsProviders[actualBanner].HideBanner();
 				}
 				{
-					gameCenterDisplayed = true;
+					gameCenterDisplayed = AGSClient.IsServiceReady();
 					gameCenter.ShowLeaderboards(timeScope);
 				}
 				
@@ -310,7 +310,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				{
 					adsProviders[actualBanner].HideBanner();
 				}
-					gameCenterDisplayed = true;
+					gameCenterDisplayed = AGSClient.IsServiceReady();
 					gameCenter.ShowAchievements();
 				
 			}
@@ -363,8 +363,8 @@ public class AmazonPluginManager: PlatformPluginManager
 		*/
 		public override void BuyInapp(string key)
 		{
-			buyingInAppInProgress = true;
 			storeKit.BuyInapp(key);
+			buyingInAppInProgress = storeKit.purchaseInProgress;
 		}
 
 

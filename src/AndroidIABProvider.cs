@@ -17,7 +17,7 @@ public class AndroidIABProvider : MonoBehaviour
 	public event AdAction FalseBackFromBackgroundEvent;
 	public event AdAction InitInappsSuccessfullEvent;
 
-	bool purchaseInProgress;
+	internal bool purchaseInProgress;
 	bool restoreInProgress;
 	readonly Dictionary<string, string[]> products = new Dictionary<string, string[]>();
 

@@ -187,7 +187,7 @@ public class AndroidPluginManager:PlatformPluginManager
         {
             adsProviders[actualBanner].HideBanner();
         }
-        gameCenterDisplayed = true;
+        gameCenterDisplayed = PluginManager.GetLocalParameter(leaderboardId) != null;
         gameCenter.ShowLeaderboard(leaderboardId, timeScope);
     }
 
@@ -270,8 +270,8 @@ public class AndroidPluginManager:PlatformPluginManager
 
     public override void BuyInapp(string key)
     {
-        buyingInAppInProgress = true;
         storeKit.BuyInapp(key);
+        buyingInAppInProgress = storeKit.purchaseInProgress;
     }
 
     public override bool IsInappBought(string key)

@@ -249,6 +249,9 @@ public class AndroidPluginManagerTests : IDisposable
 			(on => { if (on) manager.ShowLeaderboards(LeaderboardTimeScope.AllTime); else manager.SendMessage("OnApplicationPause", false); }, false),
 			(on => { if (on) manager.ShowPopup("Rate us", "Like it?", new[] { "Rate" }); else Find<AndroidEtceteraProvider>().SendMessage("alertButtonClicked", "Rate"); }, false),
 			(on => { if (on) manager.BuyInapp("iap_no_ads"); else store.SendMessage("purchaseFailed", "com.example.game.no_ads"); }, false),
+			// Requests the provider refuses (names missing from the local parameters) ask nothing, so nothing closes.
+			(on => { if (on) manager.BuyInapp("iap_gold_pack"); }, true),
+			(on => { if (on) manager.ShowLeaderboard("leaderboard_laps", LeaderboardTimeScope.AllTime); }, true),
 		};
 		foreach (var (set, answer) in cases)
 		{
@@ -257,5 +260,11 @@ public class AndroidPluginManagerTests : IDisposable
 			set(false);
 		}
 		Assert.True(manager.IsShowingLeaderboardPossible());
+
+		// A Kindle's store buys nothing before the item data has come.
+		Device("Amazon KFTT");
+		var kindle = (AmazonPluginManager)Start();
+		kindle.BuyInapp("iap_level_all");
+		Assert.True(kindle.IsShowingLeaderboardPossible());
 	}
 }
