@@ -35,12 +35,12 @@ public class AmazonAds: MonoBehaviour
 		}
 
 		// init sdk with RefID
-        amazonAdsPlugin.Call("init", appKey);
+        if (amazonAdsPlugin != null) amazonAdsPlugin.Call("init", appKey);
 	}
 
     //For App-Building Mode
     public static void setTestingMode(bool enabled) {
-        amazonAdsPlugin.Call("setTestingMode", enabled);
+        if (amazonAdsPlugin != null) amazonAdsPlugin.Call("setTestingMode", enabled);
     }
 
 	// create banner with default arguments
@@ -56,7 +56,7 @@ public class AmazonAds: MonoBehaviour
 	// overload
 	public static void createBanner (AmazonBannerPos position, AmazonBannerSize size)
     {
-		amazonAdsPlugin.Call ("showBanner", (int)position, (int)size);
+		if (amazonAdsPlugin != null) amazonAdsPlugin.Call ("showBanner", (int)position, (int)size);
 	}
 
     public static void hideBanner(bool shouldHide)
@@ -66,6 +66,6 @@ public class AmazonAds: MonoBehaviour
 
 	public static void destroyBanner()
     {
-		amazonAdsPlugin.Call ("destroyBanner");
+		if (amazonAdsPlugin != null) amazonAdsPlugin.Call ("destroyBanner");
 	}
 }

@@ -243,15 +243,15 @@ public class AmazonGameCircleProvider : MonoBehaviour
             if(AGSClient.IsServiceReady()) {
 
                 AGSAchievementsClient.UpdateAchievementProgress(achievemenet, percent);
+
+                if (percent >= 100.0f)
+                {
+                    completeAchievements.Add(achevemenetId);
+                }
             } else {
                 Logger.Log("GameCircle not ready yet");
                 AGSClient.Init(true, true, false);	
 			}
-
-            if (percent >= 100.0f)
-            {
-                completeAchievements.Add(achevemenetId);
-            }
         }
     }
 

@@ -89,8 +89,9 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 					}
 				}
 				
-				// Closed raises EndOfAdEvent without checking isAdShow.
-				if(states[1]=="4" || states[1]=="128") // Closed
+				// Closed ends the ad only while it is shown, so a click or failure before it is not
+				// reported twice.
+				if((states[1]=="4" || states[1]=="128") && isAdShow) // Closed
 				{
 					isAdShow = false;
 					OnEndOfAd();

@@ -55,6 +55,10 @@ public class GameObjectMovementAnimation : MonoBehaviour, IAnimation {
     {
         Stop();
         IsPlaying = true;
+        if(transform.parent != null && !localTarget)
+        {
+            finish = transform.parent.InverseTransformPoint(finish);
+        }
         if (time == 0)
         {
             Debug.Log("Animation time is set to 0");
@@ -63,10 +67,6 @@ public class GameObjectMovementAnimation : MonoBehaviour, IAnimation {
         }
 		
         transform.localPosition = start;		
-        if(transform.parent != null && !localTarget)
-        {
-            finish = transform.parent.InverseTransformPoint(finish);
-        }
 
         StartCoroutine(Animate(transform, finish, time, ease));
     }

@@ -95,6 +95,10 @@ public class AdapterTests : IDisposable
 		Assert.Equal(0, ends);
 		p.SendMessage("BurstlyCallback", "Interestitial|4");
 		Assert.True(Logged("BurstlyAds.showAd(Interestitial)") && ends == 1 && !p.IsAdShowed);
+		p.ShowAd();
+		p.SendMessage("BurstlyCallback", "Interestitial|16");
+		p.SendMessage("BurstlyCallback", "Interestitial|4");
+		Assert.Equal(2, ends);
 		p.ShowBanner(BannerPosition.bottom_center);
 		Assert.True(Logged("BurstlyAds.createBannerPlacement(Banner, app, bannerZone, 0, 518, 320, 50)") && p.IsBannerShowed);
 		p.SendMessage("BurstlyCallback", "Banner|64");
@@ -120,6 +124,11 @@ public class AdapterTests : IDisposable
 	[Fact]
 	public void AmazonAdsBannerThroughTheJavaBinding()
 	{
+		// Off Android there is no Java binding: the provider starts and shows nothing.
+		AmazonAds.amazonAdsPlugin = null;
+		var editor = new GameObject("AmazonAdsProvider", typeof(AmazonAdsProvider)).GetComponent<AmazonAdsProvider>();
+		editor.Initialize(new[] { "key" });
+		editor.ShowBanner(BannerPosition.up_center);
 		Application.platform = RuntimePlatform.Android;
 		var p = Make<AmazonAdsProvider>("key");
 		p.ShowBanner(BannerPosition.up_center);

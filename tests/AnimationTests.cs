@@ -77,6 +77,8 @@ public class AnimationTests
 		Host.Frame(12);
 		Assert.False(move.IsPlaying);
 		Assert.Equal(Vector3.zero, go.transform.localPosition);
+		move.Play(Vector3.zero, new Vector3(10, 9, 0), 0);
+		Assert.Equal(new Vector3(0, 9, 0), go.transform.localPosition);
 	}
 
 	[Fact]

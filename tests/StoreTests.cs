@@ -76,6 +76,10 @@ public class StoreTests : IDisposable
 		string rank = null;
 		p.GetWorldRankSucesfullEvent += r => rank = r;
 		p.Initialize();
+		// Reported while the service is down, a full achievement is not kept as complete.
+		AGSClient.ServiceNotReady("offline");
+		p.ReportAchievement("winner", 100);
+		Assert.False(p.IsAchievementReached("winner"));
 		AGSClient.ServiceReady();
 		AGSAchievementsClient.RequestAchievementsCompleted(new List<AGSAchievement> { new AGSAchievement { id = "ach.win", isUnlocked = true } });
 		p.GetWorldRank("best_time");

@@ -1,8 +1,8 @@
 // Stands in for Amazon's GameCircle SDK's Unity binding: the client (AGSClient), leaderboards and
 // achievements, and the manager component that the native side reaches. Each call logs itself. The
-// service is ready once Init is called; the native side's callbacks (the service ready event, a
-// player's score, the achievement list) are raised by the host's part through the method of the
-// same name as the event.
+// service is ready once Init is called, until the host's part reports it not ready; the native
+// side's callbacks (the service ready and not ready events, a player's score, the achievement
+// list) are raised by the host's part through the method of the same name as the event.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,7 +32,7 @@ public static class AGSClient
 	public static bool IsServiceReady() { SdkCall.Log("AGSClient.IsServiceReady"); return ready; }
 
 	public static void ServiceReady() { if (ServiceReadyEvent != null) ServiceReadyEvent(); }
-	public static void ServiceNotReady(string error) { if (ServiceNotReadyEvent != null) ServiceNotReadyEvent(error); }
+	public static void ServiceNotReady(string error) { ready = false; if (ServiceNotReadyEvent != null) ServiceNotReadyEvent(error); }
 }
 
 public static class AGSLeaderboardsClient
