@@ -147,6 +147,16 @@ public class AmazonIAPProvider : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        AmazonIAPManager.purchaseSuccessfulEvent -= PurchaseSuccessfull;
+        AmazonIAPManager.purchaseFailedEvent -= PurchaseFail;
+        AmazonIAPManager.purchaseUpdatesRequestSuccessfulEvent -= PurchaseUpdateRequestSuccessfull;
+        AmazonIAPManager.purchaseUpdatesRequestFailedEvent -= PurchaseUpdateRequestFailed;
+        AmazonIAPManager.itemDataRequestFinishedEvent -= InitSuccessfull;
+        AmazonIAPManager.itemDataRequestFinishedEvent -= OnInitInappsSuccessfull;
+    }
+
     public void InitSuccessfull(List<string> stringList, List<AmazonItem> receiptList)
     {
         Logger.Log("AMAZON Init inapps successfull");

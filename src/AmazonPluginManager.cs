@@ -608,9 +608,8 @@ public class AmazonPluginManager: PlatformPluginManager
 			if(blockAllAds)
 			{
 				Logger.Log("Now all ads are blocked, we must wait for unlock of ads");
-				// Unlike the other checks, this one returns true, so blocked ads do not stop
-				// leaderboards or achievements.
-				return true;
+				// Unlike the other checks, this one does not refuse, so blocked ads do not stop
+				// leaderboards or achievements; the checks below still do.
 			}
 			
 			if(gameCenterDisplayed)

@@ -489,7 +489,6 @@ public class AndroidPluginManager:PlatformPluginManager
         if (blockAllAds)
         {
             Logger.Log("Now all ads are blocked, we must wait for unlock of ads");
-            return true;
         }
         if (gameCenterDisplayed)
         {

@@ -13,6 +13,9 @@ public class Credit : MonoBehaviour {
 			if (Lines == null) {
 				Lines = new List<exSpriteFont>();
 			} else {
+				foreach (exSpriteFont p in people) {
+					Destroy(p.gameObject);
+				}
 				Lines.Clear();
 			}
 			data = value;

@@ -88,7 +88,7 @@ public class SteeringWheelGUI : InputControll
 		Vector3 directionVector = worldPos - touchPosition;
 		
 		// Jumps over 25 world units in one frame are dropped, and the anchor is not moved.
-		if (Mathf.Abs(directionVector.x + directionVector.y) > maxVisualRotationStep)
+		if (Mathf.Abs(directionVector.x) + Mathf.Abs(directionVector.y) > maxVisualRotationStep)
 			return;
 			
 		Vector3 signVector = Vector3.zero;
