@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System;
 
 /**
 		Plugin Manager for Amazon
@@ -251,10 +250,8 @@ public class AmazonPluginManager: PlatformPluginManager
 				{
 					adsProviders[actualBanner].HideBanner();
 				}
-				{
-					gameCenterDisplayed = AGSClient.IsServiceReady();
-					gameCenter.ShowLeaderboards(timeScope);
-				}
+				gameCenterDisplayed = AGSClient.IsServiceReady();
+				gameCenter.ShowLeaderboards(timeScope);
 				
 			}
 		}
@@ -648,7 +645,7 @@ public class AmazonPluginManager: PlatformPluginManager
 
 			// GameCircle, the store and the popup provider are kept in their own fields rather
 			// than in adsProviders, so banner and ad code never selects them.
-			go = new GameObject("GameCenterProivider", new Type[] { typeof(AmazonGameCircleProvider) });
+			go = new GameObject("GameCenterProivider", typeof(AmazonGameCircleProvider));
 			gameCenter = go.GetComponent<AmazonGameCircleProvider>();
 			gameCenter.Initialize(transform);
 			gameCenter.GetWorldRankFailEvent+=OnGetWorldRankFail;
@@ -661,31 +658,31 @@ public class AmazonPluginManager: PlatformPluginManager
 		
 			
 			Logger.Log("InitProviders: AndroidTapjoyProvider");
-			go=new GameObject("TapjoyProvider", new Type[] {typeof(AndroidTapjoyProvider)});
+			go=new GameObject("TapjoyProvider", typeof(AndroidTapjoyProvider));
 		
-			string appId = PluginManager.GetLocalParameter("Tapjoy_appId"); 
-			string secretKey = PluginManager.GetLocalParameter("Tapjoy_secretKey");
+			string tapjoyAppId = PluginManager.GetLocalParameter("Tapjoy_appId"); 
+			string tapjoySecretKey = PluginManager.GetLocalParameter("Tapjoy_secretKey");
 			// Tapjoy reads its keys from localParameters rather than providerKey; in
 			// InitProviders, localParameters is already set because InitPlist runs first.
-			if(appId != string.Empty && secretKey != string.Empty)
-				go.GetComponent<AndroidTapjoyProvider>().Initialize(transform, new string[] { appId, secretKey });
+			if(tapjoyAppId != string.Empty && tapjoySecretKey != string.Empty)
+				go.GetComponent<AndroidTapjoyProvider>().Initialize(transform, new string[] { tapjoyAppId, tapjoySecretKey });
 			else
 				Logger.Log("WARNING Tapjoy ID IS EMPTY");
 		
 			Logger.Log("InitProviders: AndroidFlurryProvider");	
 			
 			
-			go = new GameObject("FlurryProvider", new Type[] { typeof(AndroidFlurryProvider) });
+			go = new GameObject("FlurryProvider", typeof(AndroidFlurryProvider));
 			
-			appId = PluginManager.GetLocalParameter("Flurry_appId");
-			if(appId != string.Empty)
-				go.GetComponent<AndroidFlurryProvider>().Initialize(transform, new string[] { appId });
+			string flurryAppId = PluginManager.GetLocalParameter("Flurry_appId");
+			if(flurryAppId != string.Empty)
+				go.GetComponent<AndroidFlurryProvider>().Initialize(transform, new string[] { flurryAppId });
 			
 		  
 			
 			
             Logger.Log("InitProviders: AmazonIAPProvider");
-			go = new GameObject("StoreKitProivider", new Type[] { typeof(AmazonIAPProvider) });
+			go = new GameObject("StoreKitProivider", typeof(AmazonIAPProvider));
 			storeKit = go.GetComponent<AmazonIAPProvider>();
 			storeKit.Initialize(transform);
 			storeKit.PurchaseSucesfullEvent+=OnPurchaseSucesfull;
@@ -697,7 +694,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			
 			
 			Logger.Log("InitProviders: AndroidEtceteraProvider");
-			go=new GameObject("EtceteraProvider", new Type[] {typeof(AndroidEtceteraProvider)});
+			go=new GameObject("EtceteraProvider", typeof(AndroidEtceteraProvider));
 			etcetera=go.GetComponent<AndroidEtceteraProvider>();
 			etcetera.Initialize(transform);	
 			etcetera.PopupButtonClickEvent+=OnPopupClick;
@@ -711,7 +708,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			
 			
 			Logger.Log("InitProviders: AndroidChartBoostProvider");
-			go=new GameObject("ChartBoostProivider", new Type[] {typeof(AndroidChartBoostProvider)});
+			go=new GameObject("ChartBoostProivider", typeof(AndroidChartBoostProvider));
 			adsProviders.Add("CB", go.GetComponent<AndroidChartBoostProvider>());
 			// The providerKey index throws if ParsePlist stopped before adding this key.
 			adsProviders["CB"].Initialize(transform, this.providerKey["CB"]);	
@@ -725,7 +722,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			if(!PluginManager.isKindleDevice())
 			{
 				Logger.Log("InitProviders: AndroidPlayHavenProvider");
-				go=new GameObject("PlayHavenProivider", new Type[] {typeof(AndroidPlayHavenProvider)});
+				go=new GameObject("PlayHavenProivider", typeof(AndroidPlayHavenProvider));
 				adsProviders.Add("PH", go.GetComponent<AndroidPlayHavenProvider>());
 				adsProviders["PH"].Initialize(transform, this.providerKey["PH"]);	
 				adsProviders["PH"].EndOfAdEvent+=EndOfAd;
@@ -734,7 +731,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			}
 		
 			Logger.Log("InitProviders: AndroidRevmobProvider");
-			go=new GameObject("RevMobProvider", new Type[] {typeof(AndroidRevmobProvider)});
+			go=new GameObject("RevMobProvider", typeof(AndroidRevmobProvider));
 			adsProviders.Add("RM", go.GetComponent<AndroidRevmobProvider>());
 			adsProviders["RM"].Initialize(transform, this.providerKey["RM"]);
 		
@@ -748,7 +745,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			adsProviders["RM"].FalseBackFromBackgroundEvent+=BlockBackFromBackground;
 		
 			
-			go=new GameObject("FastRevMobProvider", new Type[] {typeof(AndroidFastRevmobProvider)});
+			go=new GameObject("FastRevMobProvider", typeof(AndroidFastRevmobProvider));
 			adsProviders.Add("FRM", go.GetComponent<AndroidFastRevmobProvider>());
 			adsProviders["FRM"].Initialize(transform, null);
 			adsProviders["FRM"].EndOfAdEvent+=EndOfAd;
@@ -760,7 +757,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			// devices.
 			if(!PluginManager.isKindleDevice() && providerKey["MM"][0]!=string.Empty && providerKey["MM"][1]!=string.Empty)
 			{
-				go=new GameObject("MdotMProvider", new Type[] {typeof(AndroidMdotMProvider)});
+				go=new GameObject("MdotMProvider", typeof(AndroidMdotMProvider));
 				adsProviders.Add("MM", go.GetComponent<AndroidMdotMProvider>());
 				adsProviders["MM"].Initialize(transform, this.providerKey["MM"]);
 				adsProviders["MM"].EndOfAdEvent+=EndOfAd;
@@ -771,7 +768,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			}
 				
 			Logger.Log("InitProviders: AndroidLinkPopupProvider");
-			go=new GameObject("LinkPopupProvider", new Type[] {typeof(AndroidLinkPopupProvider)});
+			go=new GameObject("LinkPopupProvider", typeof(AndroidLinkPopupProvider));
 			adsProviders.Add("LinkPopup", go.GetComponent<AndroidLinkPopupProvider>());
 			adsProviders["LinkPopup"].Initialize(transform, null);
 			adsProviders["LinkPopup"].EndOfAdEvent+=EndOfAd;
@@ -780,7 +777,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			Logger.Log("InitProviders: ValvitixAdsProvider");
 			
 			Logger.Log("InitProviders: AndroidAdMobProvider");
-			go=new GameObject("AdMobAdsProvider", new Type[] {typeof(AndroidAdMobProvider)});
+			go=new GameObject("AdMobAdsProvider", typeof(AndroidAdMobProvider));
 			adsProviders.Add("AdMob", go.GetComponent<AndroidAdMobProvider>());
 			adsProviders["AdMob"].Initialize(transform, this.providerKey["AdMob"]);
 			// AdMob and AA wire up no ad-end or ad-fail events; they serve banners only.
@@ -789,7 +786,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			
 			
 
-			go=new GameObject("AmazonAdsProvider", new Type[] {typeof(AmazonAdsProvider)});
+			go=new GameObject("AmazonAdsProvider", typeof(AmazonAdsProvider));
 			adsProviders.Add("AA", go.GetComponent<AmazonAdsProvider>());
 			adsProviders["AA"].Initialize(transform, this.providerKey["AA"]);
 			adsProviders["AA"].BannerIsNotShownEvent+=OnBannerIsNotShown;
@@ -800,7 +797,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				Logger.Log("InitProviders: AndroidMopubProvider");
 				if(providerKey["MP"][0]!=string.Empty && providerKey["MP"][1]!=string.Empty)
 				{
-					go=new GameObject("AndroidMopubProvider", new Type[] {typeof(AndroidMopubProvider)});
+					go=new GameObject("AndroidMopubProvider", typeof(AndroidMopubProvider));
 					adsProviders.Add("MP", go.GetComponent<AndroidMopubProvider>());
 					adsProviders["MP"].Initialize(transform, this.providerKey["MP"]);
 				    adsProviders["MP"].BannerIsNotShownEvent+=OnBannerIsNotShown;
@@ -813,7 +810,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			if(!PluginManager.isKindleDevice())
 			{
 				Logger.Log("InitProviders: AdBuddiz");
-				go=new GameObject("AndroidAdbuddizProvider", new Type[] {typeof(AndroidAdbuddizProvider)});
+				go=new GameObject("AndroidAdbuddizProvider", typeof(AndroidAdbuddizProvider));
 				adsProviders.Add("AB", go.GetComponent<AndroidAdbuddizProvider>());
 				adsProviders["AB"].Initialize(transform, null);
 				adsProviders["AB"].EndOfAdEvent+=EndOfAd;
@@ -824,7 +821,7 @@ public class AmazonPluginManager: PlatformPluginManager
 			{
 				Logger.Log("ACHTUNG START EB");
 				
-				go=new GameObject("EverbadgeProvider", new Type[] {typeof(AndroidEverbadgeProvider)});
+				go=new GameObject("EverbadgeProvider", typeof(AndroidEverbadgeProvider));
 				adsProviders.Add("EB", go.GetComponent<AndroidEverbadgeProvider>());
 				adsProviders["EB"].Initialize(transform, this.providerKey["EB"]);
 				adsProviders["EB"].EndOfAdEvent+=EndOfAd;
@@ -838,7 +835,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				Logger.Log("InitProviders: AppLovinProvider");
 				if(providerKey["AL"][0]!=string.Empty) 
 				{			
-				    go=new GameObject("AppLovinProvider", new Type[] {typeof(AndroidAppLovinProvider)});
+				    go=new GameObject("AppLovinProvider", typeof(AndroidAppLovinProvider));
 				    adsProviders.Add("AL", go.GetComponent<AndroidAppLovinProvider>());
 				    adsProviders["AL"].Initialize(transform, this.providerKey["AL"]);
 				    adsProviders["AL"].EndOfAdEvent+=EndOfAd;
@@ -877,13 +874,13 @@ public class AmazonPluginManager: PlatformPluginManager
 		private void InitPlist()
 		{
 			// Loads Resources/PluginManager/AndroidParams/androidLocalParameters; if the asset is
-			// missing, ta is null and the next line throws.
-			TextAsset ta=(TextAsset)Resources.Load("PluginManager/AndroidParams/androidLocalParameters");
-			Dictionary<string, string> pl=PlistSimpleReader.LoadPlist(ta.text);
+			// missing, plistAsset is null and the next line throws.
+			TextAsset plistAsset=(TextAsset)Resources.Load("PluginManager/AndroidParams/androidLocalParameters");
+			Dictionary<string, string> plist=PlistSimpleReader.LoadPlist(plistAsset.text);
 			
 			
 			
-			if(!this.ParsePlist(pl))
+			if(!this.ParsePlist(plist))
 			{
 				Debug.LogError("ERROR WHILE PARSING PLIST for android, check this plist, you must add this to Assets/Resources/PluginManager/AndroidParams/ plist androidLocalParameters.plist");
 				// Application.Quit does not stop this method, so localParameters is still assigned
@@ -891,7 +888,7 @@ public class AmazonPluginManager: PlatformPluginManager
 				Application.Quit();
 			}
 			Logger.Log("Initialization params from plist");
-			this.localParameters=pl;
+			this.localParameters=plist;
 			Logger.Log("LocalParameters set");
 		}
 		
@@ -900,7 +897,7 @@ public class AmazonPluginManager: PlatformPluginManager
 		{
 			// The version is read and parsed before any plist key, so it is set even when the
 			// parse fails.
-			actualVersion=string.Empty+PlistAndAppVerReader.GetAppVersion();
+			actualVersion=PlistAndAppVerReader.GetAppVersion();
 			actualVersionParts=ParseVersion(actualVersion);
 			Logger.Log("ACTUAL VERSIN IS "+actualVersion);
 			if(!TryParseBool(plist, "debug", out Logger.DEBUG)) 
@@ -940,86 +937,86 @@ public class AmazonPluginManager: PlatformPluginManager
 			string providerName=string.Empty;
 			Logger.Log("CB");
 			providerName="CB";
-			string[] p1=new string[2];
+			string[] keys=new string[2];
 			Logger.Log("Reading plist: Chartboost");
-			if(!TryGetString(plist, "ChartBoost_appId", out p1[0])) 
+			if(!TryGetString(plist, "ChartBoost_appId", out keys[0])) 
 			{
 				return false;
 			}
-			if(!TryGetString(plist, "ChartBoost_appSignature", out p1[1]))
+			if(!TryGetString(plist, "ChartBoost_appSignature", out keys[1]))
 			{
 				return false;
 			}
 			
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			providerName="EB";
 			// A fresh array is needed for each vendor, because the dictionary keeps a reference to
 			// the earlier one.
-			p1=new string[1];
+			keys=new string[1];
 			Logger.Log("Reading plist: Everbadge");
-			if(!TryGetString(plist, "Everbadge_id", out p1[0])) 
+			if(!TryGetString(plist, "Everbadge_id", out keys[0])) 
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);				
+			providerKey.Add(providerName, keys);				
 
 			Logger.Log("PH");
 			providerName="PH";
-			p1=new string[2];
+			keys=new string[2];
 			Logger.Log("Reading plist: PlayHaven");
-			if(!TryGetString(plist, "PlayHaven_token", out p1[0])) 
+			if(!TryGetString(plist, "PlayHaven_token", out keys[0])) 
 			{
 				return false;
 			}
-			if(!TryGetString(plist, "PlayHaven_secret", out p1[1])) 
+			if(!TryGetString(plist, "PlayHaven_secret", out keys[1])) 
 			{
 				return false;
 			}				
 			
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			Logger.Log("RM");
 			providerName="RM";
-			p1=new string[1];
+			keys=new string[1];
 			Logger.Log("Reading plist: Revmob");
-			if(!TryGetString(plist, "RevMob_id", out p1[0])) 
+			if(!TryGetString(plist, "RevMob_id", out keys[0])) 
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			Logger.Log("MM");
 			providerName="MM";
-			p1=new string[2];
+			keys=new string[2];
 			
-			if(!TryGetString(plist, "MdotM_appid_Banners", out p1[0])) return false;
-			if(!TryGetString(plist, "MdotM_appid_Interestitials", out p1[1])) return false;
+			if(!TryGetString(plist, "MdotM_appid_Banners", out keys[0])) return false;
+			if(!TryGetString(plist, "MdotM_appid_Interestitials", out keys[1])) return false;
 			
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			Logger.Log("AdMob");
 			providerName="AdMob";
-			p1=new string[1];
+			keys=new string[1];
 		    Logger.Log("Reading plist: AdMob");
-			if(!TryGetString(plist, "AdMob_id", out p1[0])) 
+			if(!TryGetString(plist, "AdMob_id", out keys[0])) 
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			providerName="AA";
-			p1=new string[1];
+			keys=new string[1];
 			Logger.Log("Reading plist: AmazonAds");
-			if(!TryGetString(plist, "Amazon_AppKey", out p1[0])) 
+			if(!TryGetString(plist, "Amazon_AppKey", out keys[0])) 
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			Logger.Log("MP");
 			providerName="MP";
-			p1=new string[2];
+			keys=new string[2];
 			Logger.Log("Reading plist: MoPub");
 			string size="small";
 			// Screens with either side at 1024 pixels or more use the "big" MoPub ids; 1024x600
@@ -1030,40 +1027,40 @@ public class AmazonPluginManager: PlatformPluginManager
 			}
 			
 			Logger.Log("GET MoPub parameters for "+size);
-			if(!TryGetString(plist, "MoPub_"+size+"_banner", out p1[0]))
+			if(!TryGetString(plist, "MoPub_"+size+"_banner", out keys[0]))
 			{
 				return false;
 			}
 			
-			if(!TryGetString(plist, "MoPub_"+size+"_interestitial", out p1[1]))
+			if(!TryGetString(plist, "MoPub_"+size+"_interestitial", out keys[1]))
 			{
 				return false;
 			}
 			Logger.Log("GET MoPub parameters for "+size+" COMPLETED");
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			Logger.Log("TJ");
 			providerName="TJ";
-			p1=new string[2];
+			keys=new string[2];
 			Logger.Log("Reading plist: Tapjoy");
-			if(!TryGetString(plist, "Tapjoy_appId", out p1[0])) 
+			if(!TryGetString(plist, "Tapjoy_appId", out keys[0])) 
 			{
 				return false;
 			}
-			if(!TryGetString(plist, "Tapjoy_secretKey", out p1[1]))
+			if(!TryGetString(plist, "Tapjoy_secretKey", out keys[1]))
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			providerName="AL";
-			p1=new string[1];
+			keys=new string[1];
 			Logger.Log("Reading plist: AppLovin");
-			if(!TryGetString(plist, "AppLovin_id", out p1[0])) 
+			if(!TryGetString(plist, "AppLovin_id", out keys[0])) 
 			{
 				return false;
 			}
-			providerKey.Add(providerName, p1);
+			providerKey.Add(providerName, keys);
 			
 			return true;
 		}

@@ -98,22 +98,19 @@ public class AndroidPluginManager:PlatformPluginManager
         base.ShowBanner(bannerParameters);
         if (IsShowingBannerPossible())
         {
-            // This local shadows the actualBanner field. The field is set only inside
-            // TryShowBanner on success, and it is the field that HideBanner and the leaderboard
-            // methods read.
-            string actualBanner = bannerSequence.GetNextAd();
+            string banner = bannerSequence.GetNextAd();
             int i = 0;
             // At most bannerSequence.Count + 2 attempts are made before giving up. With Count 3
             // that is the first try plus four more, five in all, and even an empty sequence gets
             // two. Names not in adsProviders simply fail and move on to the next.
-            while (!TryShowBanner(actualBanner, bannerParameters))
+            while (!TryShowBanner(banner, bannerParameters))
             {
 
                 if (i > bannerSequence.Count)
                 {
                     break;
                 }
-                actualBanner = bannerSequence.GetNextAd();
+                banner = bannerSequence.GetNextAd();
                 i++;
 
             }
@@ -605,7 +602,7 @@ public class AndroidPluginManager:PlatformPluginManager
 
         //chartBoost
         Logger.Log("InitProviders: AndroidChartBoostProvider");
-        pluginChild = new GameObject("ChartBoostProivider", typeof(AndroidChartBoostProvider)); ;
+        pluginChild = new GameObject("ChartBoostProivider", typeof(AndroidChartBoostProvider));
         adsProviders.Add("CB", pluginChild.GetComponent<AndroidChartBoostProvider>());
         adsProviders["CB"].Initialize(transform, providerKey["CB"]);
         adsProviders["CB"].EndOfAdEvent += EndOfAd;
@@ -731,7 +728,7 @@ public class AndroidPluginManager:PlatformPluginManager
         }
 
         Logger.Log("InitProviders: AdBuddiz");
-        pluginChild = new GameObject("AndroidAdbuddizProvider", typeof(AndroidAdbuddizProvider)); ;
+        pluginChild = new GameObject("AndroidAdbuddizProvider", typeof(AndroidAdbuddizProvider));
         adsProviders.Add("AB", pluginChild.GetComponent<AndroidAdbuddizProvider>());
         adsProviders["AB"].Initialize(transform, null);
         adsProviders["AB"].EndOfAdEvent += EndOfAd;
@@ -792,8 +789,7 @@ public class AndroidPluginManager:PlatformPluginManager
 
     private bool ParsePlist(Dictionary<string,string> plist)
     {
-        // Concatenating with string.Empty turns the returned version into a string.
-        actualVersion = string.Empty + PlistAndAppVerReader.GetAppVersion();
+        actualVersion = PlistAndAppVerReader.GetAppVersion();
         actualVersionParts = ParseVersion(actualVersion);
         Logger.Log("ACTUAL VERSIN IS " + actualVersion);
         
@@ -826,131 +822,131 @@ public class AndroidPluginManager:PlatformPluginManager
             providerType = "EB";
             // Array sizes set how many keys each provider receives: EB 1, CB 2, PH 2, AL 1, RM 1,
             // MM 2, AdMob 1, MP 2, TJ 2. InitProviders indexes MM and MP at 0 and 1, and AL at 0.
-            string[] currentProvider = new string[1];
+            string[] keys = new string[1];
             Logger.Log("Reading plist: Everbadge");
-            if (!TryGetString(plist, "Everbadge_id", out currentProvider[0]))
+            if (!TryGetString(plist, "Everbadge_id", out keys[0]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
             
             providerType = "CB";
-            currentProvider = new string[2];
+            keys = new string[2];
 
             Logger.Log("Reading plist: Chartboost");
-            if (!TryGetString(plist, "ChartBoost_appId", out currentProvider[0]))
+            if (!TryGetString(plist, "ChartBoost_appId", out keys[0]))
             {
                 return false;
             }
-            if (!TryGetString(plist, "ChartBoost_appSignature", out currentProvider[1]))
+            if (!TryGetString(plist, "ChartBoost_appSignature", out keys[1]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
 
 
             providerType = "PH";
-            currentProvider = new string[2];
+            keys = new string[2];
             Logger.Log("Reading plist: PlayHaven");
 
-            if (!TryGetString(plist, "PlayHaven_token", out currentProvider[0]))
+            if (!TryGetString(plist, "PlayHaven_token", out keys[0]))
             {
                 return false;
             }
-            if (!TryGetString(plist, "PlayHaven_secret", out currentProvider[1]))
+            if (!TryGetString(plist, "PlayHaven_secret", out keys[1]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
 
 
             providerType = "AL";
-            currentProvider = new string[1];
+            keys = new string[1];
             Logger.Log("Reading plist: AppLovin");
-            if (!TryGetString(plist, "AppLovin_id", out currentProvider[0]))
+            if (!TryGetString(plist, "AppLovin_id", out keys[0]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
 
 
             providerType = "RM";
 
-            currentProvider = new string[1];
+            keys = new string[1];
 
             Logger.Log("Reading plist: Revmob");
-            if (!TryGetString(plist, "RevMob_id", out currentProvider[0]))
+            if (!TryGetString(plist, "RevMob_id", out keys[0]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
            
 
             providerType = "MM";
-            currentProvider = new string[2];
+            keys = new string[2];
             // Index 0 holds the banner id and index 1 the interstitial id. InitProviders requires
             // both to be non-empty.
-            if (!TryGetString(plist, "MdotM_appid_Banners", out currentProvider[0]))
+            if (!TryGetString(plist, "MdotM_appid_Banners", out keys[0]))
             {
                 return false;
             }
-            if (!TryGetString(plist, "MdotM_appid_Interestitials", out currentProvider[1]))
+            if (!TryGetString(plist, "MdotM_appid_Interestitials", out keys[1]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
 
 
 
             providerType = "AdMob";
-            currentProvider = new string[1];
+            keys = new string[1];
             Logger.Log("Reading plist: AdMob");
 
-            if (!TryGetString(plist, "AdMob_id", out currentProvider[0]))
+            if (!TryGetString(plist, "AdMob_id", out keys[0]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
 
             
             providerType = "MP";
-            currentProvider = new string[2];
-            string version = "small";
+            keys = new string[2];
+            string size = "small";
             Logger.Log("Reading plist: MoPub");
             // Either dimension reaching 1024 selects the big ids. For example, 1280x720 reads
             // MoPub_big_banner, while 800x480 reads MoPub_small_banner.
             if (Screen.width >= 1024 || Screen.height >= 1024)
             {
-                version = "big";
+                size = "big";
             }
-            Logger.Log("GET MoPub parameters for "+version);
-            if (!TryGetString(plist, "MoPub_" + version + "_banner", out currentProvider[0]))
+            Logger.Log("GET MoPub parameters for "+size);
+            if (!TryGetString(plist, "MoPub_" + size + "_banner", out keys[0]))
             {
                 return false;
             }
-            if (!TryGetString(plist, "MoPub_" + version + "_interestitial", out currentProvider[1]))
+            if (!TryGetString(plist, "MoPub_" + size + "_interestitial", out keys[1]))
             {
                 return false;
             }
-            Logger.Log("GET MoPub parameters for "+version + " COMPLETED");
+            Logger.Log("GET MoPub parameters for "+size + " COMPLETED");
             
-            providerKey.Add(providerType, currentProvider);
+            providerKey.Add(providerType, keys);
             
             providerType = "TJ";
-            currentProvider = new string[2];
+            keys = new string[2];
 
             Logger.Log("Reading plist: Tapjoy");
             // The Tapjoy values are stored here as well, but InitProviders reads them again
             // through PluginManager.GetLocalParameter.
-            if (!TryGetString(plist, "Tapjoy_appId", out currentProvider[0]))
+            if (!TryGetString(plist, "Tapjoy_appId", out keys[0]))
             {
                 return false;
             }
-            if (!TryGetString(plist, "Tapjoy_secretKey", out currentProvider[1]))
+            if (!TryGetString(plist, "Tapjoy_secretKey", out keys[1]))
             {
                 return false;
             }
-            providerKey.Add(providerType, currentProvider);       
+            providerKey.Add(providerType, keys);       
         
             return true;
     }

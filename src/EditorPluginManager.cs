@@ -203,7 +203,7 @@ public class EditorPluginManager : PlatformPluginManager
 	override public bool IsInappBought(string key)
 	{
 		// Any stored value other than 1, including a missing key, counts as not bought.
-		return (PlayerPrefs.GetInt("Inapp_" + key + "_bought", 0) == 1) ? true : false;
+		return PlayerPrefs.GetInt("Inapp_" + key + "_bought", 0) == 1;
 	}
 
 	override public void DisplayAppInStore(string appId)
@@ -500,8 +500,7 @@ public class EditorPluginManager : PlatformPluginManager
 
 	bool ParsePlist(Dictionary<string, string> plist)
 	{		
-		// Concatenation with "" turns the version value into a string.
-		actualVersion = "" + PlistAndAppVerReader.GetAppVersion();
+		actualVersion = PlistAndAppVerReader.GetAppVersion();
 		actualVersionParts = ParseVersion(actualVersion);
 		Logger.Log("ACTUAL VERSIN IS " + actualVersion);
 		// Each key is required; the first one missing or unparsable fails the whole config.
