@@ -97,8 +97,7 @@ public class AmazonAdsProvider : MonoBehaviour, IAdsProvider
         {
             this.transform.parent = parent;
         }
-        GameObject manager = null;
-        manager = new GameObject("AmazonAdsManager", typeof(AmazonAdsManager));
+        GameObject manager = new GameObject("AmazonAdsManager", typeof(AmazonAdsManager));
         if (parent != null)
         {
             manager.transform.parent = parent;
@@ -142,7 +141,7 @@ public class AmazonAdsProvider : MonoBehaviour, IAdsProvider
     }
 
     public bool ShowBanner(BannerPosition bannerPosition, Vector2 suggestedSize, bool showOnlyInSuggestedSize)
-    {;
+    {
         if (showOnlyInSuggestedSize)
         {
             return false;

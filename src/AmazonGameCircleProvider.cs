@@ -103,7 +103,7 @@ public class AmazonGameCircleProvider : MonoBehaviour
         OnGetWorldRankSucesfull(rank + string.Empty);
     }
 
-    void FailToReciveWorldRank(string error, string error2)
+    void FailToReciveWorldRank(string leaderboardId, string error)
     {
         Debug.Log("FailToReciveWorldRank");
         OnGetWorldRankFail();
@@ -127,7 +127,7 @@ public class AmazonGameCircleProvider : MonoBehaviour
         loginInProgress = false;
         
         Logger.Log("Initializing GameCircle");
-        GameObject manager = new GameObject("GameCircleManager", typeof(GameCircleManager));
+        new GameObject("GameCircleManager", typeof(GameCircleManager));
 
         //needed - do not remove
         AGSClient.Init(true, true, false);

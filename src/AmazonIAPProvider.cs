@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-#if UNITY_EDITOR 
-#elif UNITY_IPHONE || UNITY_ANDROID
-using System.Collections.Generic;
-#endif
 
 public class AmazonIAPProvider : MonoBehaviour
 {
@@ -39,7 +35,7 @@ public class AmazonIAPProvider : MonoBehaviour
         }
     }
 
-	void OnInitInappsSuccessfull(List<string> stringList, List<AmazonItem> receiptList)
+	void OnInitInappsSuccessfull(List<string> unavailableSkus, List<AmazonItem> items)
 	{
 
 	    Logger.Log("AmazonPluginManager OnInitInappsSuccessfull");
@@ -136,7 +132,7 @@ public class AmazonIAPProvider : MonoBehaviour
 
         purchaseInProgress = false;
         Logger.Log("<<< AmazonIAPProvider Initialize");
-        GameObject manager = new GameObject("AmazonIAPManager", typeof(AmazonIAPManager));
+        new GameObject("AmazonIAPManager", typeof(AmazonIAPManager));
         
         AmazonIAPManager.purchaseSuccessfulEvent += PurchaseSuccessfull;
         AmazonIAPManager.purchaseFailedEvent += PurchaseFail;
@@ -157,12 +153,12 @@ public class AmazonIAPProvider : MonoBehaviour
         AmazonIAPManager.itemDataRequestFinishedEvent -= OnInitInappsSuccessfull;
     }
 
-    public void InitSuccessfull(List<string> stringList, List<AmazonItem> receiptList)
+    public void InitSuccessfull(List<string> unavailableSkus, List<AmazonItem> items)
     {
         Logger.Log("AMAZON Init inapps successfull");
         initializedSuccesfull = true;
         products = new Dictionary<string, AmazonItem>();
-        foreach (AmazonItem item in receiptList)
+        foreach (AmazonItem item in items)
         {
             string key;
             if (TryGetInappKey(item.sku, out key))
@@ -172,11 +168,11 @@ public class AmazonIAPProvider : MonoBehaviour
         }
     }
 
-    public void PurchaseUpdateRequestSuccessfull(List<string> stringList, List<AmazonReceipt> receiptList)
+    public void PurchaseUpdateRequestSuccessfull(List<string> revokedSkus, List<AmazonReceipt> receipts)
     {
         Logger.Log("AMAZON PurchaseUpdateRequestSuccessfull");
 
-        foreach (AmazonReceipt receipt in receiptList)
+        foreach (AmazonReceipt receipt in receipts)
         {
             PurchaseSuccessfull(receipt);
             Logger.Log("Repurchasing: " + receipt.sku);

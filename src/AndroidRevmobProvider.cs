@@ -276,14 +276,13 @@ public class AndroidRevmobProvider : MonoBehaviour,IAdsProvider,IRevMobListener
 			this.transform.parent = parent;
 		}
 
-        Dictionary<string,string> _ids = null;
-        _ids = new Dictionary<string,string>()
+        Dictionary<string,string> appIds = new Dictionary<string,string>()
         {
             {"Android",ids[0]},
         };
 
 		// Initialize RevmobPlugin !!
-		revmob = RevMob.Start(_ids, name);
+		revmob = RevMob.Start(appIds, name);
 
         // Debug builds run RevMob in testing mode WITH_ADS, and release builds disable testing.
         if (Logger.DEBUG)

@@ -198,18 +198,10 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 		else if(position == BannerPosition.bottom_center || position == BannerPosition.up_center)
 		{
 			bannerX = (view.x - size.x) / 2;
-			if(bannerX == 0)
-			{
-				bannerX = 0;
-			}
 		}
 		else
 		{
 			bannerX = view.x - size.x;
-			if(bannerX == 0)
-			{
-				bannerX = 0;
-			}
 		}
 		
 		Logger.Log("CREATE BANNER IN bannerX="+bannerX+" "+"bannerY="+bannerY+" size="+size);
@@ -326,8 +318,7 @@ public class BurstlyProvider : MonoBehaviour,IAdsProvider
 	
 	public AdType[] GetAdTypes()
 	{
-		// A one-element array holding AdType's default value.
-		return new AdType[1];
+		return new AdType[] { AdType.fullscreen };
 	}
 	
 	public bool ShowAd()

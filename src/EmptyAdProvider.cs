@@ -85,7 +85,7 @@ public class EmptyAdProvider : MonoBehaviour, IAdsProvider
 	#region Ads
 	public AdType[] GetAdTypes()
 	{
-		return new AdType[1] { AdType.fullscreen };
+		return new AdType[] { AdType.fullscreen };
 	}
 	
 	public bool ShowAd()

@@ -178,7 +178,6 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
     /// </summary>
     private RevMobBanner CreateBanner(BannerPosition position, Vector2 size)
     {
-        RevMobBanner result = null;
         Vector2 xCodeResolution = GetXCODEResolution();
         ScreenOrientation[] orientations = GetScreenOrientations();
         float bannerX;
@@ -217,8 +216,7 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
             }
         }
         Logger.Log("CREATE BANNER IN bannerX=" + bannerX + " bannerY=" + bannerY + " size=" + size);
-        result = revmob.CreateBanner(orientations, bannerX, bannerY, size.x, size.y);
-        return result;
+        return revmob.CreateBanner(orientations, bannerX, bannerY, size.x, size.y);
     }
 
     /// <summary>
@@ -366,7 +364,7 @@ public class IOSRevmobProvider : MonoBehaviour, IAdsProvider, ICustomAdsProvider
 
     public AdType[] GetAdTypes()
     {
-        return new AdType[2] { AdType.fullscreen, AdType.small };
+        return new AdType[] { AdType.fullscreen, AdType.small };
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// iAd adapter that only tracks shown state. ShowBannerFail, FailToLoadInterestitial,
-/// SuccessfullLoadInterestitial and BannerClicked are not called from this class.
+/// SuccessfullLoadInterestitial and BannerClicked are messages from the native plugin.
 /// </summary>
 public class IOSiAdProvider : MonoBehaviour, IAdsProvider
 {
@@ -119,7 +119,7 @@ public class IOSiAdProvider : MonoBehaviour, IAdsProvider
 
     public AdType[] GetAdTypes()
     {
-        return new AdType[1] { AdType.fullscreen };
+        return new AdType[] { AdType.fullscreen };
     }
 
     public bool ShowAd()

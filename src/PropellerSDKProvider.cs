@@ -67,7 +67,7 @@ public class PropellerSDKProvider : MonoBehaviour, IPropellerSDKListener
       // matchIsActive is false.
       matchId = PlayerPrefs.GetString("Propeller_matchId", null);
       tournamentId =  PlayerPrefs.GetString("Propeller_tournamentId", null);
-      matchIsActive = (PlayerPrefs.GetInt("Propeller_matchIsActive", 0) == 0) ? false : true;
+      matchIsActive = PlayerPrefs.GetInt("Propeller_matchIsActive", 0) != 0;
     }
 
     public void Initialize()

@@ -4,7 +4,7 @@ using PluginMessages;
 namespace ValvitixBanner
 {
 	/// <summary>
-	/// The editor's stand-in for a network (ProviderName): it draws an ad, more games or a banner of
+	/// The editor's own network (ProviderName): it draws an ad, more games or a banner of
 	/// its own, reports the end when the player closes them, and the banner's hiding.
 	/// </summary>
 	public class ValvitixAdsProvider : MonoBehaviour, IAdsProvider

@@ -156,7 +156,7 @@ public class ValvitixPrompt : MonoBehaviour
         }
 
         DateTime lastPopup = DateTime.Parse(PlayerPrefs.GetString("LAST_PROMPT"));
-        if ((DateTime.Now - lastPopup).TotalDays > interval || (PluginManager.GetRemoteParameter("PROMPT_POPUP_SHOW_AFTER_CHANGE").ToUpper() == "TRUE" && haveChanges == true))
+        if ((DateTime.Now - lastPopup).TotalDays > interval || (PluginManager.GetRemoteParameter("PROMPT_POPUP_SHOW_AFTER_CHANGE").ToUpper() == "TRUE" && haveChanges))
         {
             Logger.Log("Total Days Correct or have changes is " + haveChanges);
             haveChanges = false;
