@@ -21,7 +21,7 @@ public class Credits : MonoBehaviour {
 		MenuManager.Instance.MenuOpened -= HandleMenuManagerInstanceMenuOpened;
 		MenuManager.Instance.MenuClosed -= HandleMenuManagerInstanceMenuClosed;
 	}
-	void HandleMenuManagerInstanceMenuClosed(Menu obj) {
+	void HandleMenuManagerInstanceMenuClosed(Menu menu) {
 		StopCredits();
 		ResetPosition();
 		UpdateCreditsColor();
@@ -32,8 +32,8 @@ public class Credits : MonoBehaviour {
 		// stops once it passes the top edge.
 		lines = lines.OrderBy(x => -x.transform.position.y).ToList();
 	}
-	void HandleMenuManagerInstanceMenuOpened(Menu obj) {
-		if (obj.name == "Credits") {
+	void HandleMenuManagerInstanceMenuOpened(Menu menu) {
+		if (menu.name == "Credits") {
 			StartCredits();
 		}
 	}

@@ -8,7 +8,7 @@ public class GearStick : StateControll
 	public exSprite stickModel;
 	public exSprite backgroundModel;
 	
-	private float inclination;
+	private float travel;
 	private float basePosition;
 	
 	/// <summary>
@@ -26,7 +26,7 @@ public class GearStick : StateControll
 		
 		// Travel is 92.5% of the background length minus the stick length; background 100 and
 		// stick 20 give 72.5.
-		inclination = backgroundModel.renderer.bounds.size[(int)axis] * rendererSizeNultiplier - stickModel.renderer.bounds.size[(int)axis];
+		travel = backgroundModel.renderer.bounds.size[(int)axis] * rendererSizeNultiplier - stickModel.renderer.bounds.size[(int)axis];
 		basePosition = backgroundModel.renderer.bounds.center[(int)axis] - 
 			(backgroundModel.renderer.bounds.extents[(int)axis] * rendererSizeNultiplier - stickModel.renderer.bounds.extents[(int)axis]);
 		
@@ -75,15 +75,14 @@ public class GearStick : StateControll
 	
 	public override void HandleColliderMoving (ObserverTouch touch)
 	{
-		Vector3 lastWorldPoint = lastPosition; 
 		Vector3 worldPos = guiCamera.ScreenToWorldPoint(touch.LastPos);
 		
-		Vector3 diff = stickModel.transform.position;
-		diff[(int)axis] += (worldPos - lastWorldPoint)[(int)axis];
+		Vector3 stickPosition = stickModel.transform.position;
+		stickPosition[(int)axis] += (worldPos - lastPosition)[(int)axis];
 		// The drag is kept within the stick's travel.
-		diff[(int)axis] = Mathf.Clamp(diff[(int)axis], basePosition, basePosition + inclination);
+		stickPosition[(int)axis] = Mathf.Clamp(stickPosition[(int)axis], basePosition, basePosition + travel);
 		
-		stickModel.transform.position = diff;
+		stickModel.transform.position = stickPosition;
 		
 		base.HandleColliderMoving(touch);
 	}
@@ -116,10 +115,10 @@ public class GearStick : StateControll
 	void PutStickInPosition()
 	{
 		// Requires maxState > minState; e.g. states 0..2 at state 1 put the stick at mid travel.
-		float res = (float)(State - minState) / (float)(maxState - minState);
+		float fraction = (float)(State - minState) / (maxState - minState);
 		
-		Vector3 val = stickModel.transform.position;
-		val[(int)axis] = basePosition + inclination * res;
-		stickModel.transform.position = val;
+		Vector3 stickPosition = stickModel.transform.position;
+		stickPosition[(int)axis] = basePosition + travel * fraction;
+		stickModel.transform.position = stickPosition;
 	}
 }

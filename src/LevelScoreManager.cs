@@ -23,10 +23,10 @@ public class LevelScoreManager {
         return FileUtils.DataPath + scorePath + gameMode.ToString() + "_" + gameDifficulty.ToString() + "_" + car.ToString() + fileExtension;
     }
 
-    public List<LevelScoreData> LoadModeScores(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType carPath) {
+    public List<LevelScoreData> LoadModeScores(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType carType) {
         // SaveModeScores does not create the Scores folder itself.
         CreatePathIfNotExists();
-        string path = CreateScoreFilePath(gameMode, gameDifficulty, carPath);
+        string path = CreateScoreFilePath(gameMode, gameDifficulty, carType);
         if (File.Exists(path)) {
             string data = File.ReadAllText(path);
             List<LevelScoreData> dataList = Serializer.Deserialize<List<LevelScoreData>>(data);

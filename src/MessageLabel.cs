@@ -53,9 +53,9 @@ public class MessageLabel : Label
 		}
 	}
 	
-	private IEnumerator DisplayMessageFor(object param)
+	private IEnumerator DisplayMessageFor(object duration)
 	{
-		float displayMessageDuration = (float)param;
+		float displayMessageDuration = (float)duration;
 		// Starts flattened and flipped on y, so scaling to one unfolds the label vertically.
 		transform.localScale = new Vector3(1.0f, -0.1f, 1.0f);
 		

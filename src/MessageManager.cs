@@ -45,16 +45,16 @@ public class MessageManager : MonoBehaviour
 		InitVehicleHandlers();
 	}
 	
-	void HandleLevelManagerInstanceGameTimeout (float obj)
+	void HandleLevelManagerInstanceGameTimeout (float duration)
 	{
-		MessageDisplayManager.Instance.DisplayBubble("Game Over. Out of time.", obj);
+		MessageDisplayManager.Instance.DisplayBubble("Game Over. Out of time.", duration);
 	}
 	
 	void HandleLevelManagerInstanceTimePenaltyApplied (float penalty)
 	{
 		// Shown right of the steady bar and nudged toward the camera; a penalty of 5 reads "-5s".
-		Vector3 starPosition = ProgressBarSteady.Instance.transform.position + Vector3.right * 10 - Vector3.forward;
-		MessageDisplayManager.Instance.DisplayMessage((-penalty).ToString("F0")+"s", MessageStyle.Warning, starPosition, 2.0f);
+		Vector3 penaltyPosition = ProgressBarSteady.Instance.transform.position + Vector3.right * 10 - Vector3.forward;
+		MessageDisplayManager.Instance.DisplayMessage((-penalty).ToString("F0")+"s", MessageStyle.Warning, penaltyPosition, 2.0f);
 	}
 	
 	private void InitVehicleHandlers()
@@ -70,7 +70,7 @@ public class MessageManager : MonoBehaviour
 		}
 	}
 		
-	void HandleTrailerInstanceEndGameTriggerEntered (Transform obj)
+	void HandleTrailerInstanceEndGameTriggerEntered (Transform trigger)
 	{
 		// The waypoint check runs first, so when both apply, its bubble wins and the turn-around
 		// bubble is blocked by the timer.
@@ -79,7 +79,7 @@ public class MessageManager : MonoBehaviour
 			CheckForBackwardsMessage();
 	}
 	
-	void HandleCarInstanceEndGameTriggerEntered (Transform obj)
+	void HandleCarInstanceEndGameTriggerEntered (Transform trigger)
 	{
 		CheckForWarningMessages();
 		if (!Car.Instance.CorrectApproachAngle)

@@ -25,9 +25,9 @@ public class ProgressBar : MonoBehaviour
 	
 	void AnimateBar()
 	{
-		if (scale != bar.transform.localScale)
+		if (scale != bar.localScale)
 		{
-			bar.transform.localScale = scale;
+			bar.localScale = scale;
 		}
 	}
 	
@@ -60,7 +60,7 @@ public class ProgressBar : MonoBehaviour
 				start = 0.0f;
 				// After the last star the leftover share covers the time up to TimeLimit; with
 				// three thresholds that share is 0.001.
-				starFraction = 1.0f - starFraction * (float)timeThresholds.Length;
+				starFraction = 1.0f - starFraction * timeThresholds.Length;
 			}
 			
 			// E.g. thresholds {20,40,60}, first star, 10 s elapsed: 0.667 + 10/20 × 0.333 ≈ 0.833.

@@ -53,9 +53,9 @@ public class ProgressBarSteady : MonoBehaviour
 	
 	void AnimateBar()
 	{
-		if (scale != bar.transform.localScale)
+		if (scale != bar.localScale)
 		{
-			bar.transform.localScale = scale;
+			bar.localScale = scale;
 		}
 	}
 	
@@ -169,7 +169,7 @@ public class ProgressBarSteady : MonoBehaviour
 			}
 				
 			scale.x = 1.0f;
-			bar.transform.localScale = Vector3.one;
+			bar.localScale = Vector3.one;
 			isWarning = false;
 			isDisabling = false;
 			
@@ -182,7 +182,7 @@ public class ProgressBarSteady : MonoBehaviour
 	void PlaceStar()
 	{
 		Vector3 starPosition = star.transform.position;
-		starPosition.x = bar.transform.position.x + bar.renderer.bounds.extents.x;
+		starPosition.x = bar.position.x + bar.renderer.bounds.extents.x;
 		star.transform.position = starPosition;
 	}
 }

@@ -42,10 +42,10 @@ public class SteeringOptionsManager : MonoBehaviour
 	private void ChangeGearBoxVisibility(bool isVisible)
 	{
 		string[] layers= new string[]{"GUIInvisible", "GUI"};
-		GearStick[] pedals = GetComponentsInChildren<GearStick>();
-		foreach (GearStick pedal in pedals)
+		GearStick[] gearSticks = GetComponentsInChildren<GearStick>();
+		foreach (GearStick gearStick in gearSticks)
 		{
-			Util.MoveToLayer(pedal.transform, LayerMask.NameToLayer(layers[Util.BoolToInt(isVisible)]));
+			Util.MoveToLayer(gearStick.transform, LayerMask.NameToLayer(layers[Util.BoolToInt(isVisible)]));
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class SteeringWheelGUI : InputControll
 		model = GetComponentInChildren<exSprite>();
 		collider = GetComponent<ObserverCollider>();
 		collider.TouchDown += HandleColliderTouchDown;
-		collider.TouchUp += HandleColliderEndMove;
+		collider.TouchUp += HandleColliderTouchUp;
 		collider.BeginMove += HandleColliderBeginMove;
 		collider.Moving += HandleColliderMoving;
 		
@@ -114,7 +114,7 @@ public class SteeringWheelGUI : InputControll
 		touchPosition = worldPos;
 	}
 	
-	void HandleColliderEndMove (ObserverTouch touch)
+	void HandleColliderTouchUp (ObserverTouch touch)
 	{
 		// Letting go sends the target back to straight.
 		desiredRotation = 0;
